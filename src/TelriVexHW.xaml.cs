@@ -1,0 +1,356 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.Windows.Input;
+using System.Drawing;
+using System.Windows.Media.Animation;
+using System.Web;
+using System.Xml.Serialization;
+using System.Runtime.Serialization.Json;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Shell;
+using System.Windows.Documents.Serialization;
+using System.Windows.Interop;
+using System.Timers;
+
+
+namespace App
+{
+    public partial class MainWindow : Window
+    {
+        #region 窗体事件
+
+        /// <summary>
+        /// Preview runs while the event tunnels down, before the clicked control handles it. Each
+        /// block closes one pop-up unless the click landed on that pop-up or on the control that
+        /// opens it.
+        /// </summary>
+        private void cavmain_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (e.Source != pageLoader)
+                {
+                    if (e.Source != previewImage && contentLoaded)
+                    {
+                        close_Click(null, null);
+                    }
+                }
+
+                if (e.Source != dataStore)
+                {
+                    // This is an exact type match, so a subclass of CarouselControl2 does not
+                    // count.
+                    if (e.Source.GetType() == typeof(CarouselControl2))
+                    {
+                        if (dataStore.Visibility == Visibility.Visible)
+                        {
+                            if (e.Source != expandButton)
+                            {
+                                dataStore.Hide();
+                            }
+                        }
+                    }
+
+                }
+
+                if (e.Source != tip)
+                {
+                    // The menu toggles only if it was positioned, and the flag is cleared on every
+                    // click outside it.
+                    if (isPositioned == true)
+                    {
+                        tip.ToggleMenu();
+                    }
+                    isPositioned = false;
+                }
+
+                if (e.Source != Tooltip)
+                {
+                    if (isAnimating2)
+                    {
+                        animator.Animate(Tooltip, this, 200, gradientOrigin, 1, 0);
+                        // Clearing the flag keeps the fade-out from running again on later clicks.
+                        isAnimating2 = false;
+                    }
+                }
+
+                if (e.Source != firstThumbnail)
+                {
+                    if (e.Source != sliderSeek)
+                    {
+                        if (sliderSeek.Visibility != Visibility.Hidden)
+                        {
+                            sliderSeek.HidePanel();
+                        }
+                    }
+                }
+
+                if (e.Source != secondThumbnail && e.Source != buttonPlay)
+                {
+                    if (buttonPlay.Visibility != Visibility.Hidden)
+                    {
+                        buttonPlay.Hide();
+                    }
+                }
+
+                if (e.Source != zoomButton)
+                {
+                    // previousTarget can be null, and a null target is skipped.
+                    if (e.Source != previousTarget && previousTarget != null)
+                    {
+                        if (previousTarget.Visibility != Visibility.Hidden)
+                        {
+                            previousTarget.Hide();
+                        }
+                    }
+                }
+            }
+            catch (Exception  m)
+            {
+                // Exceptions are logged and not rethrown, so one failing block skips every check
+                // after it.
+                errorLog.ExceptReport(m);
+            }
+            
+
+        }
+
+        private void namemain_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                // The bitwise test means Ctrl still counts when Shift or Alt is also held; no
+                // shortcut here runs without Ctrl.
+                if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
+                {
+
+                    // Each page field holds a Key name and is compared with the pressed key's
+                    // name, ordinal and case-sensitive; a null field never matches.
+                    if (string.Equals(pageTitle, e.Key.ToString()))
+                    {
+                        open_Click(null, null);
+                    }
+                    if (string.Equals(pageSubtitle, e.Key.ToString()))
+                    {
+                        save_Click(null, null);
+                    }
+                    if (string.Equals(pageBody, e.Key.ToString()))
+                    {
+                        print_Click(null, null);
+                    }
+                    if (string.Equals(pageNote, e.Key.ToString()))
+                    {
+                        dataStore.ProgressSlider.Value = 0;
+                    }
+                    if (string.Equals(pageSource, e.Key.ToString()))
+                    {
+                        // Each press adds 20, capped at 100; for example 90 becomes 110, which is
+                        // clamped to 100.
+                        dataStore.ProgressSlider.Value = dataStore.ProgressSlider.Value + 20;
+                        if (dataStore.ProgressSlider.Value >= 100)
+                        {
+                            dataStore.ProgressSlider.Value = 100;
+                        }
+
+                    }
+                    if (string.Equals(pageLink, e.Key.ToString()))
+                    {
+                        // Each press subtracts 20, floored at 0; for example 10 becomes -10, which
+                        // is clamped to 0.
+                        dataStore.ProgressSlider.Value = dataStore.ProgressSlider.Value - 20;
+                        if (dataStore.ProgressSlider.Value <= 0)
+                        {
+                            dataStore.ProgressSlider.Value = 0;
+                        }
+                    }
+
+                    // This key fires at most once per 50 ms while it is held and repeats;
+                    // lastUpdate moves only when this key matches, so other shortcuts do not
+                    // restart the wait.
+                    TimeSpan span = DateTime.Now - lastUpdate;
+                    if (span.TotalMilliseconds > 50)
+                    {
+                        if (string.Equals(pageCaption, e.Key.ToString()))
+                        {
+                            advance_Click(null, null);
+                            lastUpdate = DateTime.Now;
+                        }
+                    }
+
+                    if (string.Equals(pageStatus, e.Key.ToString()))
+                    {
+                        settings_Click(null, null);
+                    }
+                    if (string.Equals(pageFooter, e.Key.ToString()))
+                    {
+                        help_Click(null, null);
+                    }
+                }
+            }
+            catch (Exception m)
+            {
+                errorLog.ExceptReport(m);
+            }
+           
+
+
+        }
+
+
+
+        private void scrollViewer1_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        {
+            // The offset is recorded on every scroll change, horizontal ones too; pages are shown
+            // only on vertical movement.
+            scrollOffset = ChartScroller.VerticalOffset;
+            if (e.VerticalChange != 0)
+            {
+                ShowPage();
+            }
+        }
+
+        public  void windowLyricsSet()
+        {
+            TrebleLevelLeft = this.ActualWidth;
+            TrebleLevelRight = this.ActualHeight;
+            BassLevelRight = this.Top;
+            BassLevelLeft = this.Left;
+        }
+
+        private void image3_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            // The size must be set before positioning, because the centring below uses this width.
+            sliderSeek.Width = 240;
+            sliderSeek.Height = 90;
+            sliderSeek.Visibility = Visibility.Visible;
+
+            sliderSeek.SelectedBackground = pageName;
+            System.Windows.Point lp = firstThumbnail.TranslatePoint(new System.Windows.Point(0, 0), this);
+            // This centres the panel under the thumbnail: with a thumbnail 40 wide, left is x −
+            // 100.
+            Canvas.SetLeft(sliderSeek, lp.X - (sliderSeek.Width - firstThumbnail.Width) / 2);
+            Canvas.SetTop(sliderSeek, lp.Y + firstThumbnail.Height);
+            sliderSeek.ApplySelectedBackground();
+        }
+
+        private void SetBackground(string path)
+        {
+            // pageName is set first because the seek panel's selected background is read from it
+            // when that panel next opens.
+            pageName = path;
+            LoadBackground(path);
+            // Single quotes are doubled so a quote inside the path cannot end the quoted text in
+            // the formatted statement; a null path stays null.
+            string safePath = path == null ? null : path.Replace("'", "''");
+            SqliteHelper.Update(EmbeddedStrings.ReadEmbeddedString(1197), string.Format(EmbeddedStrings.ReadEmbeddedString(4362), safePath, EmbeddedStrings.ReadEmbeddedString(1238)), EmbeddedStrings.ReadEmbeddedString(1241));
+        }
+
+        private void image4_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            System.Windows.Point lp = secondThumbnail.TranslatePoint(new System.Windows.Point(0, 0), this);
+            buttonPlay.Width = 170;
+            buttonPlay.Height = 150;
+            // Unregistered users get the help entry in place of the main page entry.
+            if (AppSettings.IsRegistered==false)
+            {
+                buttonPlay.mainPageItem.Visibility = Visibility.Collapsed;
+                buttonPlay.Height = 150;
+                buttonPlay.helpItem.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                buttonPlay.mainPageItem.Visibility = Visibility.Visible;
+                buttonPlay.helpItem.Visibility = Visibility.Collapsed;
+            }
+            
+            Canvas.SetLeft(buttonPlay, lp.X - (buttonPlay.Width - secondThumbnail.Width) / 2);
+            Canvas.SetTop(buttonPlay, lp.Y + secondThumbnail.Height);
+            buttonPlay.Show();
+
+        }
+
+        private void OnMenuItemSelected(string itemName)
+        {
+            try
+            {
+                if (string.Equals(itemName, buttonPlay.mainPageItem.Name))
+                {
+                    // The main page opens only when registered, even if its item was selected.
+                    if (AppSettings.IsRegistered)
+                    {
+                        MainPage page = new MainPage();
+                        DialogHost host = new DialogHost();
+                        host.Content = page;
+                        host.Owner = this;
+                        host.ShowDialog();
+                    }
+                }
+                if (string.Equals(itemName, buttonPlay.submissionItem.Name))
+                {
+                    SubmissionPanel panel = new SubmissionPanel();
+                    DialogHost host = new DialogHost();
+                    host.Content = panel;
+                    host.Owner = this;
+                    host.ShowDialog();
+                }
+                if (string.Equals(itemName, buttonPlay.activationItem.Name))
+                {
+                    errorLog.Check(AppSettings.ActivationKey);
+                }
+                if (string.Equals(itemName, buttonPlay.navigationItem.Name))
+                {
+                    NavigationPanel navigation = new NavigationPanel();
+                    DialogHost host = new DialogHost();
+                    host.Content = navigation;
+                    host.Owner = this;
+                    host.ShowDialog();
+                    // These checks run after the modal dialog has closed.
+                    if (navigation.IsLoaded)
+                    {
+                        LoadPageFields();
+                    }
+                    if (navigation.IsActive && cacheEnabled)
+                    {
+                        // Compact mode is flipped, then the bindings are refreshed to apply it.
+                        AppSettings.IsCompact = !AppSettings.IsCompact;
+                        commandBindings.Refresh(null, null);
+                    }
+                }
+                if (string.Equals(itemName, buttonPlay.aboutItem.Name))
+                {
+                    about_Click(null, null);
+                }
+                if (string.Equals(itemName, buttonPlay.helpItem.Name))
+                {
+                    HelpDialog help = new HelpDialog();
+                    help.Owner = this;
+                    help.ShowDialog();
+                }
+            }
+            catch (Exception m)
+            {
+                errorLog.ExceptReport(m);
+            }
+        }
+
+        private void weburl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
+            // The site address from AppSettings is passed as the argument; a failed start is not
+            // caught here.
+            process.StartInfo.Arguments = AppSettings.WebUrl;
+            process.Start();
+        }
+
+        private void txtreg_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,127 @@
+#pragma warning disable 1591
+
+namespace App {
+    using System;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Media.Animation;
+    using System.Windows.Media.Effects;
+    using System.Windows.Media.Imaging;
+    using System.Text;
+    using System.Runtime.InteropServices;
+    
+    
+    public class DriveListView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+        
+        internal System.Windows.Controls.Canvas LayoutCanvas;
+        
+        internal System.Windows.Controls.ListBox DriveList;
+        
+        internal System.Windows.Controls.Button ConfirmButton;
+        
+        private bool _contentLoaded;
+        
+        [System.Runtime.InteropServices.DllImportAttribute("kernel32.dll")]
+        public static extern int GetDriveTypeA(string lpRootPathName);
+
+        [System.Runtime.InteropServices.DllImportAttribute("kernel32.dll")]
+        public static extern int GetVolumeInformationA(string lpRootPathName, System.Text.StringBuilder lpVolumeNameBuffer, int nVolumeNameSize, int lpVolumeSerialNumber, int lpMaximumComponentLength, int lpFileSystemFlags, string lpFileSystemNameBuffer, int nFileSystemNameSize);
+        
+        ActivationChecker utils = new ActivationChecker();
+        
+        private int selectedCd = -1;
+        public DriveListView() {
+            this.InitializeComponent();
+        }
+        public int SelectedCD {
+            get {
+                return this.selectedCd;
+            }
+            set {
+                this.selectedCd = value;
+            }
+        }
+        private void UserControl_Loaded(object sender, System.Windows.RoutedEventArgs e) {
+            if ((AppSettings.ShowHints == true)) {
+                Holder0302.InvokeStatic(this, BitmapFactory.Translate(EmbeddedStrings.ReadEmbeddedString(13070)));
+            }
+            System.Text.StringBuilder lpVolumeNameBuffer = Holder0982.InvokeStatic(256);
+            int lpVolumeSerialNumber = 0;
+            int lpMaximumComponentLength = 0;
+            string lpFileSystemNameBuffer = "";
+            int nFileSystemNameSize = 0;
+            int nBufferLength;
+            string[] drives = Holder0852.InvokeStatic();
+            ServiceHolder083.InvokeInstance(DriveList.Items);
+            for (int i = 0; (i < drives.Length); i++) {
+                if ((GetDriveTypeA(drives[i]) == 5)) {
+                    nBufferLength = GetVolumeInformationA(drives[i].ToString(), lpVolumeNameBuffer, 256, lpVolumeSerialNumber, lpMaximumComponentLength, nFileSystemNameSize, lpFileSystemNameBuffer, 256);
+                    string free = "";
+                    if ((nBufferLength == 0)) {
+                        free = BitmapFactory.Translate(EmbeddedStrings.ReadEmbeddedString(13089));
+                    }
+                    System.Windows.Controls.ListBoxItem lbi = Holder038.InvokeStatic();
+                    Holder0302.InvokeInstance(lbi, nBufferLength);
+                    InstanceHolder133.InvokeInstance(lbi, string.Concat(EmbeddedStrings.ReadEmbeddedString(2758), drives[i].ToString(), EmbeddedStrings.ReadEmbeddedString(2761), lpVolumeNameBuffer, free));
+                    Holder0402.InvokeInstance(DriveList.Items, lbi);
+                }
+            }
+        }
+        private void listBox1_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
+            System.Windows.Controls.ListBoxItem l = (Holder111.InvokeInstance(DriveList) as System.Windows.Controls.ListBoxItem);
+            if ((InstanceHolder068.InvokeStatic(Holder0622.InvokeInstance(ServiceHolder015.InvokeInstance(l)), EmbeddedStrings.ReadEmbeddedString(1276)))) {
+                Holder033.InvokeInstance(ConfirmButton, System.Windows.Visibility.Visible);
+            }
+            else {
+                Holder033.InvokeInstance(ConfirmButton, System.Windows.Visibility.Hidden);
+            }
+        }
+        private void button1_Click(object sender, System.Windows.RoutedEventArgs e) {
+            if ((ServiceHolder077.InvokeInstance(DriveList) == -1)) {
+                return;
+            }
+            System.Windows.Controls.ListBoxItem l = (Holder111.InvokeInstance(DriveList) as System.Windows.Controls.ListBoxItem);
+            if ((InstanceHolder068.InvokeStatic(Holder0622.InvokeInstance(ServiceHolder015.InvokeInstance(l)), EmbeddedStrings.ReadEmbeddedString(1276)))) {
+                this.selectedCd = ServiceHolder077.InvokeInstance(DriveList);
+                DualHolder090.InvokeInstance(utils.FindHost(this));
+            }
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = SingletonHolder040.InvokeStatic(EmbeddedStrings.ReadEmbeddedString(13108), System.UriKind.Relative);
+            StaticHolder115.InvokeStatic(this, resourceLocater);
+        }
+
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId) {
+            case 1:
+                StaticHolder40.InvokeInstance(((DriveListView)(target)), new System.Windows.RoutedEventHandler(this.UserControl_Loaded));
+                return;
+            case 2:
+                this.LayoutCanvas = ((System.Windows.Controls.Canvas)(target));
+                return;
+            case 3:
+                this.DriveList = ((System.Windows.Controls.ListBox)(target));
+                StaticHolder122.InvokeInstance(this.DriveList, new System.Windows.Controls.SelectionChangedEventHandler(this.listBox1_SelectionChanged));
+                return;
+            case 4:
+                this.ConfirmButton = ((System.Windows.Controls.Button)(target));
+                SharedHolder139.InvokeInstance(this.ConfirmButton, new System.Windows.RoutedEventHandler(this.button1_Click));
+                return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591
