@@ -39,7 +39,7 @@ namespace App
 			{
 				encoding = Encoding.BigEndianUnicode;
 			}
-			else if(bom4[0] == 0xFF && bom4[1] == 0xFE && bom4[2] == 0x41)
+			else if(bom4[0] == 0xFF && bom4[1] == 0xFE && bom4[3] == 0x00)
 			{
 				encoding = Encoding.Unicode;
 			}
@@ -62,7 +62,7 @@ namespace App
 			{
 				encoding = Encoding.BigEndianUnicode;
 			}
-			else if (bom[0] == 0xFF && bom[1] == 0xFE && bom[2] == 0x41)
+			else if (bom[0] == 0xFF && bom[1] == 0xFE && bom[3] == 0x00)
 			{
 				encoding = Encoding.Unicode;
 			}
