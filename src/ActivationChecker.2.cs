@@ -9,7 +9,6 @@ using System.Data;
 using System.Data.SQLite;
 using Microsoft.VisualBasic;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 
 namespace App
 {

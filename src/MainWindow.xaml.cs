@@ -24,7 +24,6 @@ namespace App {
     using Un4seen.Bass.AddOn.Fx;
 
     using System.Xml.Serialization;
-    using ICSharpCode.SharpZipLib.Checksums;
     using ICSharpCode.SharpZipLib.Zip;
     using System.Windows.Forms;
 
