@@ -15,38 +15,6 @@ namespace App
     
     public partial class MainWindow : Window, IComponentConnector
     {
-        private int streamHandle;
-        public static ImageSource DefaultCoverImage;
-        private bool cacheEnabled;
-        public bool IsPlaying;
-        private bool isAnimating;
-        public bool IsLocked;
-        private int ownerHandle;
-        private int tickCounter;
-        private CarouselControl2 card;
-        private int baseIndex;
-        private int lastIndex;
-        private bool isDragging;
-        private bool isUpdateSuspended;
-        internal StackPanel thumbnailPanel;
-        internal Image PreviewImage;
-        internal BarMarker Marker;
-        internal TextBlock statusText;
-        internal Image logoImage;
-        internal Image Icon;
-        private ActivationChecker errorLog;
-        private System.Timers.Timer autoAdvanceTimer;
-        private string currentFileName;
-        private string currentTitle;
-        private string currentAlbum;
-        private string authorName;
-        private string currentGenre;
-        private int currentIndex;
-        private int fallbackIndex;
-        private string tableName;
-        private string columnName;
-        private Visuals visualizer;
-        private ChildWindow commandBindings;
         private void LoadTrack(string trackNumber)
         {
             try
