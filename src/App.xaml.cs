@@ -12,10 +12,9 @@ namespace App
     /// <summary>
     /// Interaction logic for App.xaml
     /// </summary> 
-    public class MainApplication : Application
+    public partial class MainApplication : Application
     {
         public const int WmCopyData = 0x004A;
-        bool _contentLoaded;
         static DispatcherOperationCallback exitFrameCallback = new DispatcherOperationCallback(ExitFrame);
 
         [DllImport("User32.dll", EntryPoint = "SendMessage")]
@@ -189,20 +188,6 @@ namespace App
             app.Run();
         }
 
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-
-            System.Uri resourceLocater = new System.Uri("/ApplicationUpdate;component/app.xaml", System.UriKind.Relative);
-
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
         public static void PumpAtPriority()
         {
             DispatcherFrame frame = new DispatcherFrame();
