@@ -119,7 +119,7 @@ namespace App
           }
           catch (Exception e){errorLog.Write(e);}
         }
-        private void Image_MouseLeftButtonDown_1(Object sender, MouseButtonEventArgs e)
+        internal void Image_MouseLeftButtonDown_1(Object sender, MouseButtonEventArgs e)
         {
           try
           {
