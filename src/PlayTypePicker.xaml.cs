@@ -39,7 +39,7 @@ namespace App {
     /// <summary>
     /// PlayTypePicker
     /// </summary>
-    public class PlaytypeSelector : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class PlaytypeSelector : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         #region Feilder
         private System.Windows.Media.Brush NormalBrush;
@@ -48,35 +48,6 @@ namespace App {
         private bool isHoverSuppressed = false;
         #endregion //End Feilder
         
-        #region Component
-        internal System.Windows.Controls.StackPanel menuPanel;
-        
-        internal System.Windows.Controls.StackPanel firstItemPanel;
-        
-        internal System.Windows.Controls.Image firstItemIcon;
-        
-        internal System.Windows.Controls.TextBlock firstItemLabel;
-        
-        internal System.Windows.Controls.StackPanel secondItemPanel;
-        
-        internal System.Windows.Controls.Image secondItemIcon;
-        
-        internal System.Windows.Controls.TextBlock secondItemLabel;
-        
-        internal System.Windows.Controls.StackPanel thirdItemPanel;
-        
-        internal System.Windows.Controls.Image thirdItemIcon;
-        
-        internal System.Windows.Controls.TextBlock thirdItemLabel;
-        
-        internal System.Windows.Controls.StackPanel fourthItemPanel;
-        
-        internal System.Windows.Controls.Image fourthItemIcon;
-        
-        internal System.Windows.Controls.TextBlock fourthItemLabel;
-        #endregion //End Component
-        
-        private bool contentLoaded;
         private ActivationChecker Logger = new ActivationChecker();
         private string playtypeMenu = "";
         private Animator animator = new Animator();
@@ -159,89 +130,6 @@ namespace App {
         }
         #endregion //End Event Method
 
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void InitializeComponent() {
-            if (this.contentLoaded) {
-                return;
-            }
-            this.contentLoaded = true;
-            System.Uri resourceLocator = SingletonHolder040.Invoke(EmbeddedStrings.ReadEmbeddedString(170), System.UriKind.Relative);
-            StaticHolder115.Invoke(this, resourceLocator);
-        }
-
-        /// <summary>
-        /// Connect
-        /// </summary>
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            int id = connectionId;
-            switch (id)
-            {
-                case 1:
-                    StaticHolder40.Call(((PlaytypeSelector)(target)), new System.Windows.RoutedEventHandler(this.UserControl_Loaded));
-                    return;
-                case 2:
-                    this.menuPanel = ((System.Windows.Controls.StackPanel)(target));
-                    return;
-                case 3:
-                    this.firstItemPanel = ((System.Windows.Controls.StackPanel)(target));
-                    StaticHolder139.Call(this.firstItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseEnter));
-                    Holder112.Call(this.firstItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseLeave));
-                    SingletonHolder051.Call(this.firstItemPanel, new System.Windows.Input.MouseButtonEventHandler(this.sp_MouseLeftButtonDown));
-                    return;
-                case 4:
-                    this.firstItemIcon = ((System.Windows.Controls.Image)(target));
-                    return;
-                case 5:
-                    this.firstItemLabel = ((System.Windows.Controls.TextBlock)(target));
-                    return;
-                case 6:
-                    this.secondItemPanel = ((System.Windows.Controls.StackPanel)(target));
-                    StaticHolder139.Call(this.secondItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseEnter));
-                    Holder112.Call(this.secondItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseLeave));
-                    SingletonHolder051.Call(this.secondItemPanel, new System.Windows.Input.MouseButtonEventHandler(this.sp_MouseLeftButtonDown));
-                    return;
-                case 7:
-                    this.secondItemIcon = ((System.Windows.Controls.Image)(target));
-                    return;
-                case 8:
-                    this.secondItemLabel = ((System.Windows.Controls.TextBlock)(target));
-                    return;
-                case 9:
-                    this.thirdItemPanel = ((System.Windows.Controls.StackPanel)(target));
-                    StaticHolder139.Call(this.thirdItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseEnter));
-                    Holder112.Call(this.thirdItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseLeave));
-                    SingletonHolder051.Call(this.thirdItemPanel, new System.Windows.Input.MouseButtonEventHandler(this.sp_MouseLeftButtonDown));
-                    return;
-                case 10:
-                    this.thirdItemIcon = ((System.Windows.Controls.Image)(target));
-                    return;
-                case 11:
-                    this.thirdItemLabel = ((System.Windows.Controls.TextBlock)(target));
-                    return;
-                case 12:
-                    this.fourthItemPanel = ((System.Windows.Controls.StackPanel)(target));
-                    StaticHolder139.Call(this.fourthItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseEnter));
-                    Holder112.Call(this.fourthItemPanel, new System.Windows.Input.MouseEventHandler(this.sp_MouseLeave));
-                    SingletonHolder051.Call(this.fourthItemPanel, new System.Windows.Input.MouseButtonEventHandler(this.sp_MouseLeftButtonDown));
-                    return;
-                case 13:
-                    this.fourthItemIcon = ((System.Windows.Controls.Image)(target));
-                    return;
-                case 14:
-                    this.fourthItemLabel = ((System.Windows.Controls.TextBlock)(target));
-                    return;
-                default:
-                    this.contentLoaded = true;
-                    return;
-            }
-        }
         private void OnHoverAnimationCompleted()
         {
             this.isHoverSuppressed = false;

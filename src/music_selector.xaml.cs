@@ -12,15 +12,7 @@ namespace App {
     using System.Runtime.InteropServices;
     
     
-    public class DriveListView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
-        
-        internal System.Windows.Controls.Canvas LayoutCanvas;
-        
-        internal System.Windows.Controls.ListBox DriveList;
-        
-        internal System.Windows.Controls.Button ConfirmButton;
-        
-        private bool _contentLoaded;
+    public partial class DriveListView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         [System.Runtime.InteropServices.DllImportAttribute("kernel32.dll")]
         public static extern int GetDriveTypeA(string lpRootPathName);
@@ -86,40 +78,6 @@ namespace App {
                 this.selectedCd = ServiceHolder077.InvokeInstance(DriveList);
                 DualHolder090.InvokeInstance(utils.FindHost(this));
             }
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = SingletonHolder040.InvokeStatic(EmbeddedStrings.ReadEmbeddedString(13108), System.UriKind.Relative);
-            StaticHolder115.InvokeStatic(this, resourceLocater);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId) {
-            case 1:
-                StaticHolder40.InvokeInstance(((DriveListView)(target)), new System.Windows.RoutedEventHandler(this.UserControl_Loaded));
-                return;
-            case 2:
-                this.LayoutCanvas = ((System.Windows.Controls.Canvas)(target));
-                return;
-            case 3:
-                this.DriveList = ((System.Windows.Controls.ListBox)(target));
-                StaticHolder122.InvokeInstance(this.DriveList, new System.Windows.Controls.SelectionChangedEventHandler(this.listBox1_SelectionChanged));
-                return;
-            case 4:
-                this.ConfirmButton = ((System.Windows.Controls.Button)(target));
-                SharedHolder139.InvokeInstance(this.ConfirmButton, new System.Windows.RoutedEventHandler(this.button1_Click));
-                return;
-            }
-            this._contentLoaded = true;
         }
     }
 }

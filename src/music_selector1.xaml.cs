@@ -12,7 +12,7 @@ namespace App {
     using System.Data;
     
     
-    public class ItemSelectorPanel : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class ItemSelectorPanel : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         
         public ItemSelectorPanel() {
             this.InitializeComponent();
@@ -41,17 +41,6 @@ namespace App {
         
         ActivationChecker utils = new ActivationChecker();
         
-        internal System.Windows.Controls.Canvas LayoutCanvas;
-        
-        internal System.Windows.Controls.Button ConfirmButton;
-        
-        internal System.Windows.Controls.Border ContainerBorder;
-        
-        internal System.Windows.Controls.WrapPanel TilePanel;
-        
-        internal System.Windows.Controls.Border HeaderBorder;
-        
-        private bool _contentLoaded;
         public event ItemSelectorPanel.MoveRequestedHandler movetolistSelected {
             add {
                 ItemSelectorPanel.MoveRequestedHandler l;
@@ -164,45 +153,6 @@ namespace App {
                 i = (i + 1);
             }
             DualHolder090.InvokeInstance(this.utils.FindHost(this));
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent() {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            System.Uri resourceLocater = SingletonHolder040.InvokeStatic(EmbeddedStrings.ReadEmbeddedString(13315), System.UriKind.Relative);
-            StaticHolder115.InvokeStatic(this, resourceLocater);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
-            switch (connectionId) {
-            case 1:
-                StaticHolder40.InvokeInstance(((ItemSelectorPanel)(target)), new System.Windows.RoutedEventHandler(this.UserControl_Loaded));
-                return;
-            case 2:
-                this.LayoutCanvas = ((System.Windows.Controls.Canvas)(target));
-                return;
-            case 3:
-                this.ConfirmButton = ((System.Windows.Controls.Button)(target));
-                SharedHolder139.InvokeInstance(this.ConfirmButton, new System.Windows.RoutedEventHandler(this.button1_Click));
-                return;
-            case 4:
-                this.ContainerBorder = ((System.Windows.Controls.Border)(target));
-                return;
-            case 5:
-                this.TilePanel = ((System.Windows.Controls.WrapPanel)(target));
-                return;
-            case 6:
-                this.HeaderBorder = ((System.Windows.Controls.Border)(target));
-                return;
-            }
-            this._contentLoaded = true;
         }
     }
 }
