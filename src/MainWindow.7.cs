@@ -53,7 +53,7 @@ namespace App
                 details.PreviewImage.Source = PreviewImage.Source;
                 details.FileNameText.Text = currentFileName;
                 details.AuthorLabel.Content = authorName;
-                details.PathLabel.Content = currentPath;
+                details.PathLabel.Text = currentPath;
                 details.GenreLabel.Content = currentGenre;
                 details.TitleText.Text = currentTitle;
                 details.AlbumText.Text = currentAlbum;
