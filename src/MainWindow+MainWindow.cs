@@ -174,21 +174,20 @@ namespace App
           try
           {
             bool isrun = false;
-            // Only one EqualizerPanel is allowed, and windows are matched by exact type.
+            // Only one equalizer is allowed: an open DialogHost holding a CmdDialog counts as one.
             for (int i=0;i<Application.Current.Windows.Count;i++)
             {
-              if (Application.Current.Windows[i].GetType() == typeof(EqualizerPanel))
+              if (Application.Current.Windows[i].GetType() == typeof(DialogHost) && Application.Current.Windows[i].Content is CmdDialog)
               {
                 isrun = true;
               }
             }
             if (!isrun)
             {
-              EqualizerPanel neweq = new EqualizerPanel();
-              // Value changes and switch changes go to the same handler, so either one reapplies
-              // every band.
-              neweq.ValuesChanged += new EqualizerPanel.SettingsChangedHandler(SetChartData);
-              neweq.SwitchChanged += new EqualizerPanel.SettingsChangedHandler(SetChartData);
+              CmdDialog neweq = new CmdDialog();
+              // CmdDialog raises sendeq both for value changes and for the on/off switch, so either
+              // one reapplies every band.
+              neweq.sendeq += new CmdDialog.EqChanged(SetChartData);
               DialogHost scene = new DialogHost();
               neweq.Height = 320d;
               scene.Content = neweq;
