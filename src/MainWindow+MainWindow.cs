@@ -169,7 +169,7 @@ namespace App
           }
           catch (Exception ex){errorLog.Write(ex);}
         }
-        private void Image_MouseLeftButtonDown_2(Object sender, MouseButtonEventArgs e)
+        internal void Image_MouseLeftButtonDown_2(Object sender, MouseButtonEventArgs e)
         {
           try
           {

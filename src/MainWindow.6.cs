@@ -178,7 +178,7 @@ namespace App
             {
             }
         }
-        private void Image_MouseLeftButtonDown_3(object sender, MouseButtonEventArgs e)
+        internal void Image_MouseLeftButtonDown_3(object sender, MouseButtonEventArgs e)
         {
             // When not locked, tableName is brought into line with columnName before paging.
             if (!IsLocked && tableName != columnName)
@@ -187,7 +187,7 @@ namespace App
             }
             MoveToNextPage();
         }
-        private void Image_MouseLeftButtonDown_4(object sender, MouseButtonEventArgs e)
+        internal void Image_MouseLeftButtonDown_4(object sender, MouseButtonEventArgs e)
         {
             if (!IsLocked && tableName != columnName)
             {
@@ -195,7 +195,7 @@ namespace App
             }
             MoveToPreviousPage();
         }
-        private void imgplay_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        internal void imgplay_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             try
             {
