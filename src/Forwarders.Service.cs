@@ -54,7 +54,7 @@ namespace App
     {
         public static object InvokeInstance(FrameworkElement element)
         {
-            return element.ToolTip;
+            return element.Tag;
         }
     }
 
