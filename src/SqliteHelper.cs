@@ -210,6 +210,17 @@ namespace App
                 throw e;
             }
         }
+        /// <summary>
+        /// Each value is bound to the parameter named by its key, so it is never part of the
+        /// statement's text.
+        /// </summary>
+        public static void ExecuteNonQuery(string statement, Dictionary<string, object> parameters)
+        {
+            SQLiteCommand cmd = new SQLiteCommand(statement, GetConnection());
+            BindParameters(cmd, parameters);
+            cmd.ExecuteNonQuery();
+            cmd.Dispose();
+        }
         public static void ExecuteStatement(string statement)
         {
             try
