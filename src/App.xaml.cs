@@ -157,7 +157,7 @@ namespace App
             using (System.Drawing.Graphics D = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
             {
                 float DX = D.DpiX;
-                AppSettings.DpiRate = 96d / DX;
+                AppSettings.DpiScale = 96d / DX;
                 AppSettings.PercentToScreen = DX;
             }
         }

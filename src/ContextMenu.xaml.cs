@@ -89,8 +89,8 @@ namespace App
                     if (b.IsChecked == true)
                     {
                         // For Tag ".mp3" the icon path is AppPath + "IconPart.mp3IconSuffix".
-                        spec.Register(b.Tag.ToString(), AppSettings.AppPath + "CommandPart" + AppSettings.ExeName, "播放列表(" + b.Tag.ToString(),
-                            AppSettings.AppPath + "IconPart" + b.Tag.ToString().Replace("ExtensionPart", "") + "IconSuffix", AppSettings.AppName);
+                        spec.Register(b.Tag.ToString(), AppSettings.AppDirectory + "CommandPart" + AppSettings.ExecutableName, "播放列表(" + b.Tag.ToString(),
+                            AppSettings.AppDirectory + "IconPart" + b.Tag.ToString().Replace("ExtensionPart", "") + "IconSuffix", AppSettings.AppName);
                     }
                     else
                     {

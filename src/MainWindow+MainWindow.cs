@@ -96,7 +96,7 @@ namespace App
                   Canvas.SetLeft(dataStore, Canvas.GetLeft(canvas) + canvas.ActualWidth - 10d);
                   Canvas.SetTop(dataStore, Canvas.GetTop(canvas) + (dataStore.ActualHeight - canvas.ActualHeight) / 2d - 20d);
                   card.AutoPlay = true;
-                  if (!AppSettings.DisableAnimation)
+                  if (!AppSettings.DisableAnimations)
                   {
                     animator.ScaleIn((FrameworkElement) dataStore, (FrameworkElement) this, 100, new Point(0d, 0.5), 0d, 1d);
                   }
@@ -149,7 +149,7 @@ namespace App
               {
                 ScheduleTagUpdate();
                 ChildWindow window = commandBindings;
-                string path = StaticHolder24.Invoke(AppSettings.DataFolder, BitmapFactory.Resolve(EmbeddedStrings.ReadEmbeddedString(4852)));
+                string path = StaticHolder24.Invoke(AppSettings.DataDirectory, BitmapFactory.Resolve(EmbeddedStrings.ReadEmbeddedString(4852)));
                 DateTime start = ServiceHolder041.Invoke();
                 DateTime now = ServiceHolder041.Invoke();
                 // Both branches load the same range, from the current time to the value
@@ -160,7 +160,7 @@ namespace App
               {
                 commandBindings.Chart.IsLive = false;
                 ChildWindow window = commandBindings;
-                string path = StaticHolder24.Invoke(AppSettings.DataFolder, BitmapFactory.Resolve(EmbeddedStrings.ReadEmbeddedString(4871)));
+                string path = StaticHolder24.Invoke(AppSettings.DataDirectory, BitmapFactory.Resolve(EmbeddedStrings.ReadEmbeddedString(4871)));
                 DateTime start = ServiceHolder041.Invoke();
                 DateTime now = ServiceHolder041.Invoke();
                 window.LoadRange(path, start, StaticHolder144.Invoke(ref now, 10d));
@@ -292,7 +292,7 @@ namespace App
             dataStore.Visibility = Visibility.Visible;
             Canvas.SetLeft(dataStore, Canvas.GetLeft(Sidebar) + img_sender.ActualWidth - 10d + 2d);
             Canvas.SetTop(dataStore, Canvas.GetTop(Sidebar) + 5d - (dataStore.ActualHeight - img_sender.ActualHeight) / 2d);
-            if (!AppSettings.DisableAnimation)
+            if (!AppSettings.DisableAnimations)
             {
               animator.ScaleIn((FrameworkElement) dataStore, (FrameworkElement) this, 100, new Point(0d, 0.5), 0d, 1d);
             }

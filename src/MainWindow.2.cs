@@ -21,10 +21,10 @@ namespace App {
                     // but the rest of the restore still runs.
                     try {
                         FileTypeRegistrar registrar = new FileTypeRegistrar();
-                        string extensions = AppSettings.FileExtensions;
+                        string extensions = AppSettings.SupportedExtensions;
                         foreach (string item in extensions.Split(new char[] { ',' })) {
                             string extension = item.Replace(EmbeddedStrings.ReadEmbeddedString(1754), "");
-                            registrar.Register(extension, string.Concat(AppSettings.StartupPath, EmbeddedStrings.ReadEmbeddedString(1087), AppSettings.ExeName), string.Concat(EmbeddedStrings.ReadEmbeddedString(1090), extension), string.Concat(AppSettings.StartupPath, EmbeddedStrings.ReadEmbeddedString(1103), extension.Replace(EmbeddedStrings.ReadEmbeddedString(1118), ""), EmbeddedStrings.ReadEmbeddedString(1121)), AppSettings.ProductName);
+                            registrar.Register(extension, string.Concat(AppSettings.AppDirectory, EmbeddedStrings.ReadEmbeddedString(1087), AppSettings.ExecutableName), string.Concat(EmbeddedStrings.ReadEmbeddedString(1090), extension), string.Concat(AppSettings.AppDirectory, EmbeddedStrings.ReadEmbeddedString(1103), extension.Replace(EmbeddedStrings.ReadEmbeddedString(1118), ""), EmbeddedStrings.ReadEmbeddedString(1121)), AppSettings.AppName);
                         }
                     }
                     catch {

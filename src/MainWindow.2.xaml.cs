@@ -122,7 +122,7 @@ namespace App
                 // The chart and count label update even when notifications are hidden.
                 LoadChart(list1, index.ToString(), isSong);               
                 SetPageLabel(lb, text.Count);
-                if (!AppSettings.HideNotifications)
+                if (!AppSettings.DisableNotifications)
                 {
                     notice = new NotificationWindow();
                     // The notice only appears when the window is loaded or the content is a song,

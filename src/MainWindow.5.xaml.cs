@@ -169,7 +169,7 @@ namespace App
                         streamHandle = BassMidi.BASS_MIDI_StreamCreateURL(strPath, 0, BASSFlag.BASS_DEFAULT,
                                                                          downloadProc, IntPtr.Zero, 44100);
                     }
-                    if (!File.Exists(string.Concat(AppSettings.DataPath, EmbeddedStrings.ReadEmbeddedString(3931))))
+                    if (!File.Exists(string.Concat(AppSettings.DataDirectory, EmbeddedStrings.ReadEmbeddedString(3931))))
                     {
                         var assembly = Assembly.GetExecutingAssembly();
                         Stream buf = null;
@@ -184,7 +184,7 @@ namespace App
                         buf.Read(b, 0, b.Length);
                         var vPath = EmbeddedStrings.ReadEmbeddedString(3993);
                         // FileMode.CreateNew throws if the file already exists.
-                        var vFile = new FileStream(string.Concat(AppSettings.DataPath, EmbeddedStrings.ReadEmbeddedString(4008), vPath), FileMode.CreateNew);
+                        var vFile = new FileStream(string.Concat(AppSettings.DataDirectory, EmbeddedStrings.ReadEmbeddedString(4008), vPath), FileMode.CreateNew);
                         var writers = new BinaryWriter(vFile);
                         vFile.Write(b, 0, b.Length);
                         vFile.Dispose();
@@ -195,7 +195,7 @@ namespace App
                     Bass.BASS_ChannelPlay(streamHandle, false);
                     // Preset -1 with bank 0 maps every preset in the sound bank onto bank 0 of the
                     // stream.
-                    var fontHandle = BassMidi.BASS_MIDI_FontInit(string.Concat(AppSettings.DataPath, EmbeddedStrings.ReadEmbeddedString(3931)));
+                    var fontHandle = BassMidi.BASS_MIDI_FontInit(string.Concat(AppSettings.DataDirectory, EmbeddedStrings.ReadEmbeddedString(3931)));
                     var fonts = new[]
                                     {
                                         new BASS_MIDI_FONT(fontHandle, -1, 0)

@@ -13,7 +13,7 @@ namespace App
         /// </summary>
         private void CreateKeyframes()
         {
-            var keyframes = AppSettings.Keyframes;
+            var keyframes = AppSettings.Store;
             keyframes.Clear();
             keyframes.Add(EmbeddedStrings.ReadEmbeddedString(4377), AppSettings.Keyframe1);
             keyframes.Add(EmbeddedStrings.ReadEmbeddedString(4386), AppSettings.Keyframe2);

@@ -148,9 +148,9 @@ namespace App
     private void WriteTrackLog(DateTime input)
     {
       // The stamp is formatted, then encrypted. The signature hashes that encrypted text together
-      // with MachineCode, so it ties the stored value to this machine.
+      // with the machine's name (Hostname), so it ties the stored value to this machine.
       string stamp = errorLog.Encrypt(input.ToString(EmbeddedStrings.ReadEmbeddedString(1130)));
-      string signature = errorLog.ComputeHash(EmbeddedStrings.ReadEmbeddedString(1169) + stamp + EmbeddedStrings.ReadEmbeddedString(1182) + AppSettings.MachineCode);
+      string signature = errorLog.ComputeHash(EmbeddedStrings.ReadEmbeddedString(1169) + stamp + EmbeddedStrings.ReadEmbeddedString(1182) + AppSettings.Hostname);
       string table = EmbeddedStrings.ReadEmbeddedString(1197);
       // The five parts are concatenated in order into one string for the update: a literal, the
       // stamp, a literal, the signature and a literal.

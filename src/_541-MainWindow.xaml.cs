@@ -49,7 +49,7 @@ namespace App
                         EmbeddedStrings.ReadEmbeddedString(3253), AppSettings.AccountId,
                         EmbeddedStrings.ReadEmbeddedString(3262), AppSettings.AccountName,
                         EmbeddedStrings.ReadEmbeddedString(3283), AppSettings.SessionToken,
-                        EmbeddedStrings.ReadEmbeddedString(3290), AppSettings.ClientVersion
+                        EmbeddedStrings.ReadEmbeddedString(3290), AppSettings.Version
                     });
                     if (!AppSettings.IsLoggedIn)
                     {
@@ -88,7 +88,7 @@ namespace App
                         EmbeddedStrings.ReadEmbeddedString(3253), AppSettings.AccountId,
                         EmbeddedStrings.ReadEmbeddedString(3262), AppSettings.AccountName,
                         EmbeddedStrings.ReadEmbeddedString(3283), AppSettings.SessionToken,
-                        EmbeddedStrings.ReadEmbeddedString(3290), AppSettings.ClientVersion
+                        EmbeddedStrings.ReadEmbeddedString(3290), AppSettings.Version
                     });
                     if (!AppSettings.IsLoggedIn)
                     {

@@ -192,7 +192,7 @@ namespace App
         }
         public  void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            if (AppSettings.isPortable)
+            if (AppSettings.IsPortable)
             {
                 this.Background = BitmapFactory.CreateBrush(EmbeddedStrings.ReadEmbeddedString(16566));
                     button2.Visibility = Visibility.Hidden;
@@ -200,13 +200,13 @@ namespace App
             }
            
 
-            if (!AppSettings.isPortable)
+            if (!AppSettings.IsPortable)
             {
                 TextBox t =  qachange;
                string[] crgg = new string[] { EmbeddedStrings.ReadEmbeddedString(16585), Environment.NewLine, EmbeddedStrings.ReadEmbeddedString(16757), Environment.NewLine, EmbeddedStrings.ReadEmbeddedString(16991), Environment.NewLine, EmbeddedStrings.ReadEmbeddedString(17443), Environment.NewLine, EmbeddedStrings.ReadEmbeddedString(17665) };
                 t.Text = string.Concat(crgg);
             }
-            if (AppSettings.isPortable)
+            if (AppSettings.IsPortable)
             {
                 // Must be set before the preset query and the row[wx] lookups below, which depend
                 // on it.

@@ -49,8 +49,8 @@ namespace App
                 string url = AppSettings.Cloudurl;
                 var str = EmbeddedStrings.ReadEmbeddedString(3253) + AppSettings.EntOpenVer
                     + EmbeddedStrings.ReadEmbeddedString(3262) + AppSettings.Hostname
-                    + EmbeddedStrings.ReadEmbeddedString(3283) + AppSettings.ProductName
-                    + EmbeddedStrings.ReadEmbeddedString(3290) + AppSettings.ProductVersion;
+                    + EmbeddedStrings.ReadEmbeddedString(3283) + AppSettings.AppName
+                    + EmbeddedStrings.ReadEmbeddedString(3290) + AppSettings.Version;
                 url = url + ("?key=check_updates&param=" + str);
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 HttpWebResponse httpWebResponse = (HttpWebResponse)request.GetResponse();
