@@ -55,7 +55,7 @@ namespace App
                 animator.AnimationCompleted += new Animator.AnimationCompletedHandler(closure.ApplyElementScale);
                 animator.FadeOut(element, this, 300, new Point(0, 0), 1, 0);
 
-                if (!AppSettings.NotificationsDisabled)
+                if (!AppSettings.DisableNotifications)
                 {
                     NotificationWindow notification = new NotificationWindow();
 
@@ -91,7 +91,7 @@ namespace App
             }
             catch (Exception error)
             {
-                Logger.HandleException(error);
+                errorLog.LogException(error);
             }
         }
 
@@ -114,11 +114,11 @@ namespace App
                     file.entryTracker.Visibility = System.Windows.Visibility.Hidden;
                 }
 
-                logoImage.Source = Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(3759));
+                logoImage.Source = errorLog.LoadImage(EmbeddedStrings.ReadEmbeddedString(3759));
 
                 if (cacheEnabled)
                 {
-                    commandBindings.logoImage.Source = Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(3784));
+                    commandBindings.logoImage.Source = errorLog.LoadImage(EmbeddedStrings.ReadEmbeddedString(3784));
                 }
 
                 Marker.progressFill.Width = 0;
@@ -139,7 +139,7 @@ namespace App
                 if (cacheEnabled)
                 {
                     ChildWindow child = commandBindings;
-                    string text = string.Concat(AppSettings.DataFolder, BitmapFactory.GetText(EmbeddedStrings.ReadEmbeddedString(3803)));
+                    string text = string.Concat(AppSettings.DataDirectory, BitmapFactory.GetText(EmbeddedStrings.ReadEmbeddedString(3803)));
                     DateTime start = DateTime.Now;
                     DateTime now = DateTime.Now;
                     // The notice stays for ten seconds from now.
@@ -148,7 +148,7 @@ namespace App
             }
             catch (Exception error)
             {
-                Logger.HandleException(error);
+                errorLog.LogException(error);
             }
         }
 
@@ -237,7 +237,7 @@ namespace App
             }
             catch (Exception error)
             {
-                Logger.HandleException(error);
+                errorLog.LogException(error);
             }
         }
 
@@ -293,7 +293,7 @@ namespace App
             }
             catch (Exception error)
             {
-                Logger.HandleException(error);
+                errorLog.LogException(error);
             }
         }
     }

@@ -66,7 +66,7 @@ namespace App {
                         // there are several.
                         this.ownerHandle = 0;
                         if (driveCount == 0) {
-                            Logger.ShowMessage(BitmapFactory.GetText(EmbeddedStrings.ReadEmbeddedString(2844)));
+                            errorLog.ShowMessage(BitmapFactory.GetText(EmbeddedStrings.ReadEmbeddedString(2844)));
                             return;
                         }
 
@@ -186,7 +186,7 @@ namespace App {
                                 }
                             }
                         } else {
-                            Logger.ShowMessage(BitmapFactory.GetText(EmbeddedStrings.ReadEmbeddedString(2876)));
+                            errorLog.ShowMessage(BitmapFactory.GetText(EmbeddedStrings.ReadEmbeddedString(2876)));
                         }
                     } else {
                         this.canvasProgress.Visibility = System.Windows.Visibility.Visible;
@@ -263,7 +263,7 @@ namespace App {
             } catch (System.Exception ex) {
                 // Any failure in this handler is logged and not rethrown. Changes made before the
                 // failure stay in place.
-                Logger.LogException(ex);
+                errorLog.LogException(ex);
             }
         }
     }

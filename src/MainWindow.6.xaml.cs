@@ -27,23 +27,23 @@ namespace App {
             statusText.Text = tagInfo.title;
             // currentFileName receives the tag title and currentTitle the artist; later steps rely
             // on this mapping.
-            currentFileName = Logger.CleanText(tagInfo.title);
-            currentTitle = Logger.CleanText(tagInfo.artist);
-            currentAlbum = Logger.CleanText(tagInfo.album);
+            currentFileName = errorLog.EncodeForTransport(tagInfo.title);
+            currentTitle = errorLog.EncodeForTransport(tagInfo.artist);
+            currentAlbum = errorLog.EncodeForTransport(tagInfo.album);
             authorName = Un4seen.Bass.Utils.FixTimespan(tagInfo.duration, EmbeddedStrings.ReadEmbeddedString(4102));
             currentGenre = SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(2680), string.Concat(EmbeddedStrings.ReadEmbeddedString(3448), SqliteHelper.EscapeQuotes(filePath), EmbeddedStrings.ReadEmbeddedString(1238)), EmbeddedStrings.ReadEmbeddedString(4111));
             if (Un4seen.Bass.AddOn.Tags.BassTags.BASS_TAG_GetFromFile(streamHandle, tagInfo)) {
-                string title = Logger.CleanText(tagInfo.title);
-                string artist = Logger.CleanText(tagInfo.artist);
+                string title = errorLog.EncodeForTransport(tagInfo.title);
+                string artist = errorLog.EncodeForTransport(tagInfo.artist);
                 statusText.Text = BuildDisplayName(title, artist, filePath);
                 if (tagInfo.PictureCount > 0) {
-                    PreviewImage.Source = Logger.ImageFromBytes(tagInfo.PictureGet(0).Data);
+                    PreviewImage.Source = errorLog.LoadBitmap(tagInfo.PictureGet(0).Data);
                 } else {
                     PreviewImage.Source = DefaultCoverImage;
                 }
-                currentFileName = Logger.CleanText(tagInfo.title);
-                currentTitle = Logger.CleanText(tagInfo.artist);
-                currentAlbum = Logger.CleanText(tagInfo.album);
+                currentFileName = errorLog.EncodeForTransport(tagInfo.title);
+                currentTitle = errorLog.EncodeForTransport(tagInfo.artist);
+                currentAlbum = errorLog.EncodeForTransport(tagInfo.album);
                 authorName = Un4seen.Bass.Utils.FixTimespan(tagInfo.duration, EmbeddedStrings.ReadEmbeddedString(4102));
                 currentGenre = SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(2680), string.Concat(EmbeddedStrings.ReadEmbeddedString(3448), SqliteHelper.EscapeQuotes(filePath), EmbeddedStrings.ReadEmbeddedString(1238)), EmbeddedStrings.ReadEmbeddedString(4111));
             }
@@ -149,7 +149,7 @@ namespace App {
                 // logged, so ShowTrack still continues.
                 this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, callback);
             } catch (System.Exception ex) {
-                Logger.LogError(ex);
+                errorLog.LogError(ex);
             }
         }
         private void ResetAndHide() {
@@ -163,9 +163,9 @@ namespace App {
                 PlayPauseButton_Click(null, null);
                 // IsPlaying is read after the toggle, so the icon matches the new state.
                 if (!IsPlaying) {
-                    commandBindings.logoImage.Source = Logger.LoadResourceImage(EmbeddedStrings.ReadEmbeddedString(3868));
+                    commandBindings.logoImage.Source = errorLog.LoadImage(EmbeddedStrings.ReadEmbeddedString(3868));
                 } else {
-                    commandBindings.logoImage.Source = Logger.LoadResourceImage(EmbeddedStrings.ReadEmbeddedString(3784));
+                    commandBindings.logoImage.Source = errorLog.LoadImage(EmbeddedStrings.ReadEmbeddedString(3784));
                 }
             }
             if (command == EmbeddedStrings.ReadEmbeddedString(4150)) {
