@@ -130,6 +130,8 @@ namespace App
         public static bool LimitedModeC = true;
         public static bool FullModeA;
         public static bool FullModeB;
+        /// <summary>Set by ActivationChecker when a stored key is accepted or rejected.</summary>
+        public static bool IsRegistered;
         /// <summary>Off would make ValidateKey accept without checking the key, so it stays on.</summary>
         public static readonly bool VerifyOnStart = true;
 

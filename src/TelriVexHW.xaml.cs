@@ -254,7 +254,7 @@ namespace App
             buttonPlay.Width = 170;
             buttonPlay.Height = 150;
             // Unregistered users get the help entry in place of the main page entry.
-            if (AppSettings.FullModeA==false)
+            if (AppSettings.IsRegistered==false)
             {
                 buttonPlay.mainPageItem.Visibility = Visibility.Collapsed;
                 buttonPlay.Height = 150;
@@ -279,7 +279,7 @@ namespace App
                 if (string.Equals(itemName, buttonPlay.mainPageItem.Name))
                 {
                     // The main page opens only when registered, even if its item was selected.
-                    if (AppSettings.FullModeA)
+                    if (AppSettings.IsRegistered)
                     {
                         MainPage page = new MainPage();
                         DialogHost host = new DialogHost();
