@@ -60,11 +60,6 @@ namespace App
         public static bool AutoClosePanel;
         public static bool AutoUpdate;
         public static bool DisableAnimations;
-        /// <summary>Read by PlaytypeSelector; the value is DisableAnimations.</summary>
-        public static bool AnimationsDisabled
-        {
-            get { return DisableAnimations; }
-        }
         public static bool DisableEffects;
         public static bool DisableNotifications;
         public static bool HideDetails;

@@ -146,7 +146,7 @@ namespace App
         public void CloseWithAnimation()
         {
             noticeTimer.Stop();
-            if (AppSettings.AnimationsDisabled)
+            if (AppSettings.DisableAnimations)
             {
                 Hide();
                 return;

@@ -75,7 +75,7 @@ namespace App
         /// </summary>
         internal static void GrowFrom(Window window, System.Windows.Size from)
         {
-            if (from.IsEmpty || AppSettings.AnimationsDisabled)
+            if (from.IsEmpty || AppSettings.DisableAnimations)
             {
                 return;
             }

@@ -84,7 +84,7 @@ namespace App {
         
         public void Show() {
             Holder033.Invoke(this, System.Windows.Visibility.Visible);
-            if ((AppSettings.AnimationsDisabled == false)) {
+            if ((AppSettings.DisableAnimations == false)) {
                 this.animator.AnimateIn(this, this, 200, new System.Windows.Point(0, 0));
             }
         }
@@ -115,7 +115,7 @@ namespace App {
         }
         
         public void Hide() {
-            if ((AppSettings.AnimationsDisabled == false)) {
+            if ((AppSettings.DisableAnimations == false)) {
                 this.animator.AnimateOutCompleted -= new Animator.AnimationCompletedHandler(this.OnHideAnimationCompleted);
                 this.animator.AnimateOutCompleted += new Animator.AnimationCompletedHandler(this.OnHideAnimationCompleted);
                 this.animator.AnimateOut(this, this, 200, new System.Windows.Point(0, 0), 1, 0);
