@@ -54,7 +54,7 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
         _anger = 180.0 / (_cnt - 1);
         // Scales around the horizontal centre at 5/6 of the height, near where the play image is
         // placed.
-        mo.ScaleAnimation(this, this, 200, new Point(0.5, 5.0 / 6.0), 0, 1);
+        mo.ScaleIn(this, this, 200, new Point(0.5, 5.0 / 6.0), 0, 1);
         _brushup = util.CreateBrush(EmbeddedStrings.ReadEmbeddedString(14848));
         effpic.ShadowDepth = 10;
         effpic.BlurRadius = 1;

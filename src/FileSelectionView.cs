@@ -75,15 +75,15 @@ namespace App
 
             double width = this.ActualWidth;
             double height = this.ActualHeight;
-            animator.manualdoscale(this, this, 200,new Point(0,0));
+            animator.FadeIn(this, this, 200,new Point(0,0));
         }
 
         public void Hide()
         {
             // Removing before adding keeps one subscription across repeated Hide calls.
-            animator.repeatOpacityAnimation_WithEvents -= sh_repeatopacityanimation_WithEvents_TaskCompleted;
-            animator.repeatOpacityAnimation_WithEvents += sh_repeatopacityanimation_WithEvents_TaskCompleted;
-            animator.repeatOpacityAnimation(this, this, 200, new Point(0, 0), 1, 0);
+            animator.FadeOutCompleted -= sh_repeatopacityanimation_WithEvents_TaskCompleted;
+            animator.FadeOutCompleted += sh_repeatopacityanimation_WithEvents_TaskCompleted;
+            animator.FadeOut(this, this, 200, new Point(0, 0), 1, 0);
         }
 
         void sh_repeatopacityanimation_WithEvents_TaskCompleted()
@@ -308,7 +308,7 @@ namespace App
 
         private void sp_MouseEnter(object sender, MouseEventArgs e)
         {
-            animator.manualdoscale_WithEvents -= sh_repeatopacityanimation_WithEvents_TaskCompleted;
+            animator.FadeInCompleted -= sh_repeatopacityanimation_WithEvents_TaskCompleted;
             StackPanel sp = sender as StackPanel;
             sp.Background = HoverBrush;
             // The grow starts only when none is running. showexit or leaving the option clears the
@@ -318,17 +318,17 @@ namespace App
                 isHoverSuppressed = true;
                 // The option grows from 1 to 1.1 about its centre over 200 ms, and leaving
                 // reverses it.
-                animator.manualdoscale(sp, this, 200, new Point(0.5, 0.5), 1, 1.1);
-                animator.manualdoscale_WithEvents += showexit;
+                animator.FadeIn(sp, this, 200, new Point(0.5, 0.5), 1, 1.1);
+                animator.FadeInCompleted += showexit;
             }
         }
 
         private void sp_MouseLeave(object sender, MouseEventArgs e)
         {
-            animator.manualdoscale_WithEvents -= sh_repeatopacityanimation_WithEvents_TaskCompleted;
+            animator.FadeInCompleted -= sh_repeatopacityanimation_WithEvents_TaskCompleted;
             StackPanel sp = sender as StackPanel;
             sp.Background = Brushes.White;
-            animator.manualdoscale
+            animator.FadeIn
               (sp, this, 200, new Point(0.5, 0.5), 1.1, 1);
             isHoverSuppressed = false;
         }

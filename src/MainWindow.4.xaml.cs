@@ -52,7 +52,7 @@ namespace App
                     }
                 }
 
-                animator.AnimationCompleted += new Animator.AnimationCompletedHandler(closure.ApplyElementScale);
+                animator.FadeOutCompleted += new Animator.AnimationCompletedHandler(closure.ApplyElementScale);
                 animator.FadeOut(element, this, 300, new Point(0, 0), 1, 0);
 
                 if (!AppSettings.NotificationsDisabled)

@@ -101,7 +101,7 @@ namespace App
                         // The delay uses the absolute child index, not the offset from
                         // existingCount. With 10 earlier bars, the first new bar waits 1000 before
                         // fading in.
-                        this.animator.Fade(0d, 1d, item, 200d, (childIndex * 100));
+                        this.animator.AnimateOpacity(0d, 1d, item, 200d, (childIndex * 100));
                     }
                 }
             }
@@ -244,7 +244,7 @@ namespace App
                 // Cleared only at the end of AnimateBar's success path.
                 this.isAnimating2 = true;
 
-                this.animator.Zoom(this.Tooltip, this, 200, this.gradientOrigin, 0d, 1d);
+                this.animator.ScaleIn(this.Tooltip, this, 200, this.gradientOrigin, 0d, 1d);
 
             }
             catch (System.Exception ex)
@@ -273,7 +273,7 @@ namespace App
                             EmbeddedStrings.ReadEmbeddedString(1238)));
                 this.dataSet.Tables[this.tableName].Rows[musicIndex][
                         EmbeddedStrings.ReadEmbeddedString(2427)] = (object)(rating);
-                this.animator.Zoom(this.Tooltip, this, 200, this.gradientOrigin, 1d, 0d);
+                this.animator.ScaleIn(this.Tooltip, this, 200, this.gradientOrigin, 1d, 0d);
                 // The row text is set only after both stores hold the new rating.
                 item.BodyText.Text = rating.ToString();
                 this.isAnimating2 = false; 

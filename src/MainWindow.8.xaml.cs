@@ -72,7 +72,7 @@ namespace App
                     initialHeight = ActualHeight;
                     initialLeft = Left;
                     initialTop = Top;
-                    animator.Storyboard(this, this, 400, new Point(.5, .5), 1, 0);
+                    animator.AnimateScale(this, this, 400, new Point(.5, .5), 1, 0);
                     // Removing before adding keeps exactly one subscription, so repeated clicks
                     // never run the handler twice per completion.
                     animator.Completed -= BuildCardLayout;
@@ -80,7 +80,7 @@ namespace App
                     MiniReally(true);
                     return;
                 }
-                animator.Storyboard(this, this, 200, new Point(.5, 5.0 / 6.0), 1, 0);
+                animator.AnimateScale(this, this, 200, new Point(.5, 5.0 / 6.0), 1, 0);
                 animator.Completed -= RefreshLayout;
                 animator.Completed += RefreshLayout;
                 MiniReally(false);

@@ -90,7 +90,7 @@ namespace App
             public void ApplyElementScale()
             {
                 // The animation is started before the page is shown.
-                this.owner.animator.Animate(this.element, this.owner, 0, new Point(0d, 0d), 0d, 1d);
+                this.owner.animator.ScaleIn(this.element, this.owner, 0, new Point(0d, 0d), 0d, 1d);
                 this.owner.ShowPage();
             }
         }

@@ -114,7 +114,7 @@ namespace App {
         public void Show() {
             Holder033.Invoke(this, System.Windows.Visibility.Visible);
             if ((AppSettings.AnimationsDisabled == false)) {
-                this.animator.AnimateIn(this, this, 200, new System.Windows.Point(0, 0));
+                this.animator.FadeIn(this, this, 200, new System.Windows.Point(0, 0));
             }
         }
         
@@ -125,14 +125,14 @@ namespace App {
                 return;
             }
             this.isHoverSuppressed = true;
-            this.animator.AnimateIn(panel, this, 200, new System.Windows.Point(0.5, 0.5), 1, 1.1);
-            this.animator.AnimateInCompleted += new Animator.AnimationCompletedHandler2(this.OnHoverAnimationCompleted);
+            this.animator.FadeIn(panel, this, 200, new System.Windows.Point(0.5, 0.5), 1, 1.1);
+            this.animator.FadeInCompleted += new Animator.AnimationCompletedHandler2(this.OnHoverAnimationCompleted);
         }
         
         private void sp_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
             System.Windows.Controls.StackPanel panel = (sender as System.Windows.Controls.StackPanel);
             SingletonHolder004.Call(panel, SingletonHolder113.Invoke());
-            this.animator.AnimateIn(panel, this, 200, new System.Windows.Point(0.5, 0.5), 1.1, 1);
+            this.animator.FadeIn(panel, this, 200, new System.Windows.Point(0.5, 0.5), 1.1, 1);
             this.isHoverSuppressed = false;
         }
         
@@ -145,9 +145,9 @@ namespace App {
         
         public void Hide() {
             if ((AppSettings.AnimationsDisabled == false)) {
-                this.animator.AnimateOutCompleted -= new Animator.AnimationCompletedHandler(this.OnHideAnimationCompleted);
-                this.animator.AnimateOutCompleted += new Animator.AnimationCompletedHandler(this.OnHideAnimationCompleted);
-                this.animator.AnimateOut(this, this, 200, new System.Windows.Point(0, 0), 1, 0);
+                this.animator.FadeOutCompleted -= new Animator.AnimationCompletedHandler(this.OnHideAnimationCompleted);
+                this.animator.FadeOutCompleted += new Animator.AnimationCompletedHandler(this.OnHideAnimationCompleted);
+                this.animator.FadeOut(this, this, 200, new System.Windows.Point(0, 0), 1, 0);
             }
             else {
                 this.OnHideAnimationCompleted();

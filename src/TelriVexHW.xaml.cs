@@ -71,7 +71,7 @@ namespace App
                 {
                     if (isAnimating2)
                     {
-                        animator.Animate(Tooltip, this, 200, gradientOrigin, 1, 0);
+                        animator.ScaleIn(Tooltip, this, 200, gradientOrigin, 1, 0);
                         // Clearing the flag keeps the fade-out from running again on later clicks.
                         isAnimating2 = false;
                     }
