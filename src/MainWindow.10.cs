@@ -30,8 +30,8 @@ namespace App
                         // shown again after the loop.
                         element.Icon.Visibility = Visibility.Hidden;
                         element.Backdrop.Background = BrushForParity(i);
-                        element.CoverImage.Source = null;
-                        element.ThumbImage.Source = null;
+                        element.BackgroundImage.Source = null;
+                        element.HoverBorder.Source = null;
                     }
                     current.Icon.Visibility = Visibility.Visible;
                     InitializeRow(current);
@@ -88,18 +88,18 @@ namespace App
                         element.Visibility = Visibility.Visible;
                         // Slots are reused for different rows, so images from the previous row are
                         // dropped before refilling.
-                        element.CoverImage.Source = null;
-                        element.ThumbImage.Source = null;
+                        element.BackgroundImage.Source = null;
+                        element.HoverBorder.Source = null;
 
                         DataRow row = rows[r];
 
-                        element.RowIndex = r;
+                        element.TabIndex = r;
 
                         element.TitleText.Text = string.Concat(Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2362)]), EmbeddedStrings.ReadEmbeddedString(3560), Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2392)]));
                         element.HeaderLabel.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2405)]);
                         element.DetailText.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2457)]);
                         element.BodyText.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2427)]);
-                        element.Duration = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2381)]);
+                        element.ItemKey = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2381)]);
                         element.InfoText.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2438)]);
                         element.ToolTip = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2466)]);
                         // A missing id makes Convert.ToInt32 throw, which ends filling at this
@@ -115,7 +115,7 @@ namespace App
                         }
                         else
                         {
-                            element.Backdrop.Background = BrushForParity(element.RowIndex);
+                            element.Backdrop.Background = BrushForParity(element.TabIndex);
                         }
                         slot++;
                     }
@@ -199,18 +199,18 @@ namespace App
 
                         PageElement element = thumbnailPanel.Children[slot] as PageElement;
 
-                        element.CoverImage.Source = null;
-                        element.ThumbImage.Source = null;
+                        element.BackgroundImage.Source = null;
+                        element.HoverBorder.Source = null;
 
                         DataRow row = rows[r];
 
-                        element.RowIndex = r;
+                        element.TabIndex = r;
 
                         element.TitleText.Text = string.Concat(Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2362)]), EmbeddedStrings.ReadEmbeddedString(3560), Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2392)]));
                         element.HeaderLabel.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2405)]);
                         element.DetailText.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2457)]);
                         element.BodyText.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2427)]);
-                        element.Duration = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2381)]);
+                        element.ItemKey = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2381)]);
                         element.InfoText.Text = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2438)]);
                         element.ToolTip = Convert.ToString(row[EmbeddedStrings.ReadEmbeddedString(2466)]);
                         element.ItemId = Convert.ToInt32(row[EmbeddedStrings.ReadEmbeddedString(1271)]);
@@ -221,7 +221,7 @@ namespace App
                         }
                         else
                         {
-                            element.Backdrop.Background = BrushForParity(element.RowIndex);
+                            element.Backdrop.Background = BrushForParity(element.TabIndex);
                         }
                         slot++;
                     }

@@ -83,7 +83,7 @@ namespace App
                     DataRow row = table.Rows[0];
                     // The position is shown 1-based, next to the total row count of the cached
                     // table.
-                    feed.CaptionLabel.Text = string.Concat(FormatPageNumber(dataSet.Tables[columnName].Rows.Count, fallbackIndex + 1), EmbeddedStrings.ReadEmbeddedString(3560), GetLastPathSegment(row[EmbeddedStrings.ReadEmbeddedString(2381)].ToString(), row[EmbeddedStrings.ReadEmbeddedString(2466)].ToString()));
+                    feed.TitleText.Text = string.Concat(FormatPageNumber(dataSet.Tables[columnName].Rows.Count, fallbackIndex + 1), EmbeddedStrings.ReadEmbeddedString(3560), GetLastPathSegment(row[EmbeddedStrings.ReadEmbeddedString(2381)].ToString(), row[EmbeddedStrings.ReadEmbeddedString(2466)].ToString()));
                     feed.HeaderLabel.Text = row[EmbeddedStrings.ReadEmbeddedString(2405)].ToString();
                     // The cached table is indexed by the absolute position fallbackIndex, while
                     // the panel child uses fallbackIndex - baseIndex.

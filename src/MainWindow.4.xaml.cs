@@ -18,15 +18,15 @@ namespace App
 
             try
             {
-                SqliteHelper.ExecuteNonQuery(string.Format(EmbeddedStrings.ReadEmbeddedString(3686), element.DatabaseId));
+                SqliteHelper.ExecuteNonQuery(string.Format(EmbeddedStrings.ReadEmbeddedString(3686), element.ItemId));
                 // The database row is deleted before the in-memory row, so a failing delete leaves
                 // the list unchanged.
-                dataSet.Tables[columnName].Rows.RemoveAt(element.fileRow);
+                dataSet.Tables[columnName].Rows.RemoveAt(element.TabIndex);
 
                 // Only rows from the removed position onward change number. With 5 rows and row 1
                 // removed, rows 1 to 3 become numbers 2 to 4, formatted against the new count of
                 // 4.
-                for (int i = element.fileRow; i < dataSet.Tables[columnName].Rows.Count; i++)
+                for (int i = element.TabIndex; i < dataSet.Tables[columnName].Rows.Count; i++)
                 {
                     dataSet.Tables[columnName].Rows[i][EmbeddedStrings.ReadEmbeddedString(2362)] = FormatPageNumber(dataSet.Tables[columnName].Rows.Count, i + 1);
                 }
@@ -46,7 +46,7 @@ namespace App
                     // Rows after the removed one have shifted up by one, so the current index
                     // moves with its track. This check sees currentIndex after any change made by
                     // the branch above.
-                    if (element.fileRow < currentIndex)
+                    if (element.TabIndex < currentIndex)
                     {
                         currentIndex--;
                     }
@@ -110,8 +110,8 @@ namespace App
                 for (int i = 0; i < thumbnailPanel.Children.Count; i++)
                 {
                     PageElement file = thumbnailPanel.Children[i] as PageElement;
-                    file.backgroundLayout.Background = null;
-                    file.entryTracker.Visibility = System.Windows.Visibility.Hidden;
+                    file.cHeaderPanel.Background = null;
+                    file.Icon.Visibility = System.Windows.Visibility.Hidden;
                 }
 
                 logoImage.Source = Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(3759));

@@ -87,7 +87,7 @@ namespace App {
             if (columnName == tableName) {
                 try {
                     PageElement item = thumbnailPanel.Children[currentIndex - baseIndex] as PageElement;
-                    System.Windows.Controls.TextBlock countText = item.PlayCountText;
+                    System.Windows.Controls.TextBlock countText = item.InfoText;
                     NotificationWindow notification;
                     System.Windows.Point location;
                     // This count already includes the +1 made above.
@@ -100,10 +100,10 @@ namespace App {
                             // This is the label's window position plus the window origin, shifted
                             // 10 left. A label at (120,40) in a window at (300,200) puts the
                             // notice at Left 410, Top 240.
-                            location = item.PlayCountText.TranslatePoint(new System.Windows.Point(0d, 0d), this);
+                            location = item.InfoText.TranslatePoint(new System.Windows.Point(0d, 0d), this);
                             notification.Left = location.X + this.Left - 10d;
                             notification.Top = location.Y + this.Top;
-                            notification.AnchorElement = item.PlayCountText;
+                            notification.AnchorElement = item.InfoText;
                             notification.Show();
                         }
                     }
@@ -131,7 +131,7 @@ namespace App {
             row[EmbeddedStrings.ReadEmbeddedString(2477)] = (object)true;
             try {
                 PageElement item = thumbnailPanel.Children[currentIndex - baseIndex] as PageElement;
-                item.RowBorder.Background = brushTimeline;
+                item.Backdrop.Background = brushTimeline;
             } catch {
             }
         }

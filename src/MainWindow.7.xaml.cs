@@ -142,11 +142,11 @@ namespace App
                         // Rows that pass this test get brushTimeline whatever newBrush is.
                         if (Holder026.Call(Holder1142.Invoke(row, EmbeddedStrings.ReadEmbeddedString(2477))))
                         {
-                            Holder1282.Invoke(tmpme.Header, brushTimeline);
+                            Holder1282.Invoke(tmpme.Backdrop, brushTimeline);
                         }
                         else
                         {
-                            Holder1282.Invoke(tmpme.Header, newBrush);
+                            Holder1282.Invoke(tmpme.Backdrop, newBrush);
                         }
                     }
                 }
@@ -169,11 +169,11 @@ namespace App
                 // BrushForParity.
                 if (SingletonHolder081.Invoke(findme) % 2 == 1)
                 {
-                    Holder1282.Invoke(findme.Header, brushText);
+                    Holder1282.Invoke(findme.Backdrop, brushText);
                 }
                 else
                 {
-                    Holder1282.Invoke(findme.Header, brushSeek);
+                    Holder1282.Invoke(findme.Backdrop, brushSeek);
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace App
 
         private void InitializeRow(PageElement element)
         {
-            Holder1282.Invoke(element.Header, null);
+            Holder1282.Invoke(element.Backdrop, null);
             SingletonHolder004.Invoke(element.cHeaderPanel, brushHover);
             SingletonHolder004.Invoke(element.Icon, StaticHolder47.Call());
         }

@@ -142,20 +142,20 @@ namespace App
                         item, new PageItem.TooltipHandler(this.ShowTooltip));
                 StaticHolder55.Invoke(
                         item, new PageItem.TooltipHandler(this.ShowTooltip));
-                item.IndexText.Width = StaticHolder121.Invoke(this.TitleText);
+                item.TitleText.Width = StaticHolder121.Invoke(this.TitleText);
                 Canvas.SetLeft(
-                        item.TextPanel, (StaticHolder121.Invoke(item.IndexText) + 5d));
+                        item.TextPanel, (StaticHolder121.Invoke(item.TitleText) + 5d));
                 item.UpdateLayout();
                 // Every field is blanked so an unfilled bar shows nothing until it is populated.
-                item.IndexText.Text = "";
+                item.TitleText.Text = "";
                 item.HeaderLabel.Text = "";
                 item.DetailText.Text = "";
                 item.BodyText.Text = "";
-                item.NoteText.Text = "";
+                item.InfoText.Text = "";
                 InstanceHolder139.Invoke(item, "");
                 StaticHolder150.Invoke(item, 0);
                 item.DetailPanel.Visibility = System.Windows.Visibility.Visible;
-                Holder1282.Invoke(item.ContentBorder, SingletonHolder113.Call());
+                Holder1282.Invoke(item.Backdrop, SingletonHolder113.Call());
                 if (filled)
                 {
                     SingletonHolder078.Invoke(item, index);
@@ -170,7 +170,7 @@ namespace App
                                 prefix, number.ToString());
                     suffix=numbered.Substring(
                                 (numbered.Length - 2), 2);
-                    item.IndexText.Text = 
+                    item.TitleText.Text = 
                             string.Concat(EmbeddedStrings.ReadEmbeddedString(
                                     2863), suffix);
                     item.DetailText.Text = 
@@ -322,7 +322,7 @@ namespace App
                     }
                     else
                     {
-                        Holder1282.Invoke(item.ContentBorder, BrushForParity(
+                        Holder1282.Invoke(item.Backdrop, BrushForParity(
                                 SingletonHolder081.Invoke(item)));
                     }
                 }

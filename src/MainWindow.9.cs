@@ -23,11 +23,11 @@ namespace App
                         var child = (myStackPanel.Children[fallbackIndex - baseIndex]) as PageElement;
                         if (Convert.ToBoolean(row["path"]))
                         {
-                            child.RowBorder.Background = brushTimeline;
+                            child.Backdrop.Background = brushTimeline;
                         }
                         else
                         {
-                            child.RowBorder.Background = BrushForParity(fallbackIndex);
+                            child.Backdrop.Background = BrushForParity(fallbackIndex);
                         }
                     }
                 }
@@ -38,11 +38,11 @@ namespace App
                     var child = (this.thumbnailPanel.Children[currentIndex - baseIndex]) as PageElement;
                     if (Convert.ToBoolean(row["path"]))
                     {
-                        child.RowBorder.Background = brushTimeline;
+                        child.Backdrop.Background = brushTimeline;
                     }
                     else
                     {
-                        child.RowBorder.Background = BrushForParity(currentIndex);
+                        child.Backdrop.Background = BrushForParity(currentIndex);
                     }
                 }
             }
