@@ -7,13 +7,15 @@ using System.Data.SQLite;
 using System.Data.Common;
 
 namespace App {
-    public partial class PulseBorderControl : System.Windows.Controls.UserControl {
+    public partial class DetailsPanel : System.Windows.Controls.UserControl {
+
+        private System.Collections.Generic.List<Storyboard> pulses = new System.Collections.Generic.List<Storyboard>();
 
         /// <summary>
         /// Border sizes are set in UserControl_Loaded because ActualWidth and ActualHeight stay 0
         /// until the first layout pass.
         /// </summary>
-        public PulseBorderControl()
+        public DetailsPanel()
         {
             InitializeComponent();
         }
@@ -30,6 +32,8 @@ namespace App {
 
         public void RunPulseSequence()
         {
+            // A new track restarts the pulse rather than adding a second one.
+            Clear();
             // All three use 3000 ms, so they stay in phase. They differ only in the second scale's
             // end value and in opacity.
             AnimatePulse(FirstBorder, 3000, 1d, 1.1, 1d, 5d, 0.4, 0.4);
@@ -74,8 +78,10 @@ namespace App {
                 element.RenderTransformOrigin = new Point(0.5, 0.5);
                 Storyboard.SetTargetProperty(da, new PropertyPath(EmbeddedStrings.ReadEmbeddedString(6115)));
                 Storyboard.SetTargetProperty(da2, new PropertyPath(EmbeddedStrings.ReadEmbeddedString(6128)));
-                sbOpacity.Begin(this);
-                sbOpacity2.Begin(this);
+                sbOpacity.Begin(this, true);
+                sbOpacity2.Begin(this, true);
+                pulses.Add(sbOpacity);
+                pulses.Add(sbOpacity2);
                 // The names are released after Begin so a later call can register the same names
                 // again. RegisterName throws on a duplicate.
                 this.UnregisterName(EmbeddedStrings.ReadEmbeddedString(6101));
@@ -87,6 +93,21 @@ namespace App {
                 da3.RepeatBehavior = RepeatBehavior.Forever;
                 element.BeginAnimation(System.Windows.UIElement.OpacityProperty, da3);
             } catch {}
+        }
+
+        /// <summary>
+        /// Stops the pulse, as when playback stops.
+        /// </summary>
+        public void Clear()
+        {
+            foreach (Storyboard pulse in pulses)
+            {
+                pulse.Remove(this);
+            }
+            pulses.Clear();
+            FirstBorder.BeginAnimation(System.Windows.UIElement.OpacityProperty, null);
+            SecondBorder.BeginAnimation(System.Windows.UIElement.OpacityProperty, null);
+            ThirdBorder.BeginAnimation(System.Windows.UIElement.OpacityProperty, null);
         }
     }
 }

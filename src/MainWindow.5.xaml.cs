@@ -77,7 +77,7 @@ namespace App
                 if (!AppSettings.HideDetails)
                 {
                     ViewportOffset.Visibility = Visibility.Visible;
-                    ViewportOffset.Refresh();
+                    ViewportOffset.RunPulseSequence();
                 }
 
                 // The highlight only moves when the playing table is the one on screen. The old
