@@ -339,8 +339,8 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
         {
             return;
         }
-        // With PlayStyle 0 the items stay out when the pointer leaves.
-        if ((int)a.dataStore.PlayStyle ==0 )
+        // While the volume popup is visible the items stay out when the pointer leaves.
+        if ((int)a.dataStore.Visibility ==0 )
         {
             return;
         }

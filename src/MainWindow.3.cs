@@ -39,7 +39,7 @@ namespace App
                             - this.FooterBorder.Width - 1));
                 this.Marker.Height = (this.Plot.Height
                             - Canvas.GetTop(this.Marker) - 10);
-                this.UpdateMarker((long)this.Marker.PositionSlider.Value);
+                this.UpdateMarker((long)this.Marker.Slider.Value);
                 this.Divider.Width = (this.Plot.Width
                             - Canvas.GetLeft(this.Divider) - this.FooterBorder.Width);
                 this.ContentCanvas.Height = (this.Plot.Height

@@ -30,8 +30,8 @@ namespace App
         Marker.ResetRequested += ResetPosition;
         sliderSeek.ColorSelected -= new ColorPickerPanel.ColorSelectedHandler(ShowImage);
         sliderSeek.ColorSelected += new ColorPickerPanel.ColorSelectedHandler(ShowImage);
-        Marker.ProgressSlider.IsMoveToPointEnabled = true;
-        Marker.ProgressSlider.Value = 0;
+        Marker.Slider.IsMoveToPointEnabled = true;
+        Marker.Slider.Value = 0;
         outputHandle = new WindowInteropHelper(this).Handle;
         // Bass.Net registration is done before any Bass call.
         BassNet.Registration(EmbeddedStrings.ReadEmbeddedString(550), EmbeddedStrings.ReadEmbeddedString(585));

@@ -143,16 +143,16 @@ namespace App
                     }
                     if (string.Equals(pageNote, e.Key.ToString()))
                     {
-                        dataStore.ProgressSlider.Value = 0;
+                        dataStore.volumeSlider.Value = 0;
                     }
                     if (string.Equals(pageSource, e.Key.ToString()))
                     {
                         // Each press adds 20, capped at 100; for example 90 becomes 110, which is
                         // clamped to 100.
-                        dataStore.ProgressSlider.Value = dataStore.ProgressSlider.Value + 20;
-                        if (dataStore.ProgressSlider.Value >= 100)
+                        dataStore.volumeSlider.Value = dataStore.volumeSlider.Value + 20;
+                        if (dataStore.volumeSlider.Value >= 100)
                         {
-                            dataStore.ProgressSlider.Value = 100;
+                            dataStore.volumeSlider.Value = 100;
                         }
 
                     }
@@ -160,10 +160,10 @@ namespace App
                     {
                         // Each press subtracts 20, floored at 0; for example 10 becomes -10, which
                         // is clamped to 0.
-                        dataStore.ProgressSlider.Value = dataStore.ProgressSlider.Value - 20;
-                        if (dataStore.ProgressSlider.Value <= 0)
+                        dataStore.volumeSlider.Value = dataStore.volumeSlider.Value - 20;
+                        if (dataStore.volumeSlider.Value <= 0)
                         {
-                            dataStore.ProgressSlider.Value = 0;
+                            dataStore.volumeSlider.Value = 0;
                         }
                     }
 
