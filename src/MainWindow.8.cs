@@ -101,7 +101,7 @@ namespace App
                         // The delay uses the absolute child index, not the offset from
                         // existingCount. With 10 earlier bars, the first new bar waits 1000 before
                         // fading in.
-                        this.animator.Fade(0d, 1d, item, 200d, (childIndex * 100));
+                        this.animator.AnimateOpacity(0d, 1d, item, 200d, (childIndex * 100));
                     }
                 }
             }
@@ -142,20 +142,20 @@ namespace App
                         item, new PageItem.TooltipHandler(this.ShowTooltip));
                 StaticHolder55.Invoke(
                         item, new PageItem.TooltipHandler(this.ShowTooltip));
-                item.IndexText.Width = StaticHolder121.Invoke(this.TitleText);
+                item.TitleText.Width = StaticHolder121.Invoke(this.TitleText);
                 Canvas.SetLeft(
-                        item.TextPanel, (StaticHolder121.Invoke(item.IndexText) + 5d));
+                        item.TextPanel, (StaticHolder121.Invoke(item.TitleText) + 5d));
                 item.UpdateLayout();
                 // Every field is blanked so an unfilled bar shows nothing until it is populated.
-                item.IndexText.Text = "";
+                item.TitleText.Text = "";
                 item.HeaderLabel.Text = "";
                 item.DetailText.Text = "";
                 item.BodyText.Text = "";
-                item.NoteText.Text = "";
+                item.InfoText.Text = "";
                 InstanceHolder139.Invoke(item, "");
                 StaticHolder150.Invoke(item, 0);
                 item.DetailPanel.Visibility = System.Windows.Visibility.Visible;
-                Holder1282.Invoke(item.ContentBorder, SingletonHolder113.Call());
+                Holder1282.Invoke(item.Backdrop, SingletonHolder113.Call());
                 if (filled)
                 {
                     SingletonHolder078.Invoke(item, index);
@@ -170,7 +170,7 @@ namespace App
                                 prefix, number.ToString());
                     suffix=numbered.Substring(
                                 (numbered.Length - 2), 2);
-                    item.IndexText.Text = 
+                    item.TitleText.Text = 
                             string.Concat(EmbeddedStrings.ReadEmbeddedString(
                                     2863), suffix);
                     item.DetailText.Text = 
@@ -244,7 +244,7 @@ namespace App
                 // Cleared only at the end of AnimateBar's success path.
                 this.isAnimating2 = true;
 
-                this.animator.Zoom(this.Tooltip, this, 200, this.gradientOrigin, 0d, 1d);
+                this.animator.ScaleIn(this.Tooltip, this, 200, this.gradientOrigin, 0d, 1d);
 
             }
             catch (System.Exception ex)
@@ -273,7 +273,7 @@ namespace App
                             EmbeddedStrings.ReadEmbeddedString(1238)));
                 this.dataSet.Tables[this.tableName].Rows[musicIndex][
                         EmbeddedStrings.ReadEmbeddedString(2427)] = (object)(rating);
-                this.animator.Zoom(this.Tooltip, this, 200, this.gradientOrigin, 1d, 0d);
+                this.animator.ScaleIn(this.Tooltip, this, 200, this.gradientOrigin, 1d, 0d);
                 // The row text is set only after both stores hold the new rating.
                 item.BodyText.Text = rating.ToString();
                 this.isAnimating2 = false; 
@@ -322,7 +322,7 @@ namespace App
                     }
                     else
                     {
-                        Holder1282.Invoke(item.ContentBorder, BrushForParity(
+                        Holder1282.Invoke(item.Backdrop, BrushForParity(
                                 SingletonHolder081.Invoke(item)));
                     }
                 }
