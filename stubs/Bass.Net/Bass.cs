@@ -260,6 +260,20 @@ namespace Un4seen.Bass
             return true;
         }
 
+        /// <summary>Stops the output: every channel on the device stops.</summary>
+        public static bool BASS_Stop()
+        {
+            if (!initialized)
+            {
+                return false;
+            }
+            foreach (Channel channel in channels.Values)
+            {
+                Hold(channel, State.Stopped);
+            }
+            return true;
+        }
+
         private static void Hold(Channel channel, State state)
         {
             channel.Offset = channel.Position;
