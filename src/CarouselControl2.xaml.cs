@@ -18,7 +18,7 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
     public bool AutoPlay = false;
     int _cnt=7;  
     public delegate void ButtonClickHandler(int btncont,object sender);
-    public event ButtonClickHandler btnisClick;
+    public event ButtonClickHandler ButtonClick;
 
     ActivationChecker util=new ActivationChecker();
 
@@ -219,8 +219,8 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
         Canvas cv = sender as Canvas;
         string st = cv.Name;
         string[] ar = st.Split('_');
-        // A handler must be attached to btnisClick before any item can be clicked.
-        btnisClick(int.Parse(ar[1]), sender);
+        // A handler must be attached to ButtonClick before any item can be clicked.
+        ButtonClick(int.Parse(ar[1]), sender);
     }
     public void SetItemImage(int i,string bname)
     {

@@ -247,7 +247,6 @@ namespace App
           }
           previousTarget = new PlaytypeSelector();
           previousTarget.PlaytypeSelected += new PlaytypeSelector.PlaytypeClickHandler(ApplyOrderFilter);
-          previousTarget.PlaytypeClicked += new PlaytypeSelector.PlaytypeClickHandler(ApplyOrderFilter);
           previousTarget.Width = 110d;
           previousTarget.Height = 135d;
           Canvas.SetLeft(previousTarget, Canvas.GetLeft(Sidebar) + 3d + 25d);

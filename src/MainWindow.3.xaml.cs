@@ -40,9 +40,7 @@ namespace App
                     selector.CurrentPath = Convert.ToString(feed);
                     selector.ItemKey = columnName;
                     selector.SelectedTarget = feed;
-                    // Both events go to SearchRows, so either one performs the move.
                     selector.MoveRequested += new ItemSelectorPanel.MoveRequestedHandler(SearchRows);
-                    selector.MoveConfirmed += new ItemSelectorPanel.MoveRequestedHandler(SearchRows);
                     DialogHost dialog = new DialogHost();
                     dialog.Content = selector;
                     Point startPoint = feed.TranslatePoint(new Point(0, 0), this);

@@ -68,7 +68,7 @@ namespace App {
 
         public delegate void PlaytypeClickHandler(string playmenutype);
 
-        public event PlaytypeClickHandler playtypeclick;
+        public event PlaytypeClickHandler PlaytypeSelected;
 
         #region Event Method
         private void UserControl_Loaded(object sender, System.Windows.RoutedEventArgs e) {
@@ -110,7 +110,7 @@ namespace App {
         private void sp_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             System.Windows.Controls.StackPanel panel = (sender as System.Windows.Controls.StackPanel);
             this.playtypeMenu = CommandNames.Call(panel);
-            Holder1162.Call(this.playtypeclick, CommandNames.Call(panel));
+            Holder1162.Call(this.PlaytypeSelected, CommandNames.Call(panel));
             this.Hide();
         }
         

@@ -37,7 +37,7 @@ namespace App
         /// Add and remove use a compare-exchange loop, so a handler change made by another thread
         /// between the read and the exchange causes a retry instead of being lost.
         /// </summary>
-        public event PlaytypeMenuControl.PlaytypeClickHandler playtypeclick
+        public event PlaytypeMenuControl.PlaytypeClickHandler PlaytypeClick
         {
             add
             {

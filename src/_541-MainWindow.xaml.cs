@@ -159,7 +159,6 @@ namespace App
                         tip.fourthOptionPanel.Visibility = Visibility.Visible;
                     }
                     tip.PlaytypeClick += new PlaytypeMenuControl.PlaytypeClickHandler(HandleCommand2);
-                    tip.OptionClick += new PlaytypeMenuControl.PlaytypeClickHandler(HandleCommand2);
                     tip.Width = 150;
                     tip.Height = 140;
 

@@ -60,7 +60,7 @@ namespace App
             while (i < tsp.Children.Count)
             {
                 FrequencySlider tt = tsp.Children[i] as FrequencySlider;
-                pls +=tt.bd+EmbeddedStrings.ReadEmbeddedString(9832)+tt.del + EmbeddedStrings.ReadEmbeddedString(8441);
+                pls +=tt.HzValue+EmbeddedStrings.ReadEmbeddedString(9832)+tt.NowValue + EmbeddedStrings.ReadEmbeddedString(8441);
                     i++;
             }
             // The separators appended above must match the '|' and ':' that initeq splits on, or
@@ -115,13 +115,13 @@ namespace App
                     while( i < tsp.Children.Count)
                     {
                         FrequencySlider tt = tsp.Children[i] as FrequencySlider;
-                        int bd = (int)tt.bd;
+                        int bd = (int)tt.HzValue;
                         // Entries are matched on the band's frequency as integer text; entries
                         // with no matching band are ignored, and a non-numeric gain makes
                         // Convert.ToInt32 throw.
                         if(Convert.ToString(bd)==aseq[0])
                         {
-                            tt.del=Convert.ToInt32(aseq[1]);
+                            tt.NowValue=Convert.ToInt32(aseq[1]);
                         }
                         i++;
                     }
@@ -153,7 +153,7 @@ namespace App
             while (i < tsp.Children.Count)
             {
                 FrequencySlider at = tsp.Children[i] as FrequencySlider;
-                at.del = 0;
+                at.NowValue = 0;
                 i++;
       
             }
@@ -172,12 +172,12 @@ namespace App
                 FrequencySlider tt = tsp.Children[i] as FrequencySlider;
                 if(isUseeq.IsChecked==true)
                 {
-                    u.Add((int)tt.bd);
-                    u2.Add(tt.del);
+                    u.Add((int)tt.HzValue);
+                    u2.Add(tt.NowValue);
                 }
                 else
                 {
-                    u.Add((int)tt.bd);
+                    u.Add((int)tt.HzValue);
                     u2.Add(0);
                 }
                
@@ -224,11 +224,7 @@ namespace App
                 FrequencySlider tt = tsp.Children[iv] as FrequencySlider;
                 // Handlers are attached before the checkbox and selected index are set, so a
                 // preset loaded below cannot save itself while isSelecting is false.
-                tt.wf += delegate
-                {
-                    eqd();
-                };
-                tt.wf2 += delegate
+                tt.slidervalueChanged += delegate
                 {
                     eqd();
                 };

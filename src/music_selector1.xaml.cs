@@ -41,7 +41,7 @@ namespace App {
         
         ActivationChecker utils = new ActivationChecker();
         
-        public event ItemSelectorPanel.MoveRequestedHandler movetolistSelected {
+        public event ItemSelectorPanel.MoveRequestedHandler MoveRequested {
             add {
                 ItemSelectorPanel.MoveRequestedHandler l;
                 ItemSelectorPanel.MoveRequestedHandler lx = this.moveRequested;

@@ -17,7 +17,7 @@ namespace App
     {
         public delegate void ColorSelectedHandler(string bgname);
 
-        public event ColorSelectedHandler colorissel;
+        public event ColorSelectedHandler ColorSelected;
         private DropShadowEffect ds = new DropShadowEffect();
         private Animator animator = new Animator();
         public string SelectedBackground = "";
@@ -100,8 +100,8 @@ namespace App
             // Untick all before ticking the sender, so the five boxes act as one exclusive choice.
             changeassignState();
             cbx.IsChecked = true;
-            string bgname = EmbeddedStrings.ReadEmbeddedString(6954) + cbx.Name.Replace("checkBox", "") + EmbeddedStrings.ReadEmbeddedString(6976);
-            colorissel.Invoke(bgname);
+            string bgname = EmbeddedStrings.ReadEmbeddedString(6954) + cbx.Name.Replace("ColorCheckBox", "") + EmbeddedStrings.ReadEmbeddedString(6976);
+            ColorSelected.Invoke(bgname);
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
