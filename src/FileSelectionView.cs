@@ -47,7 +47,7 @@ namespace App
         /// </summary>
         public delegate void FileAddedHandler(string type,ArrayList addedlist);
 
-        public event FileAddedHandler fileIsadd;
+        public event FileAddedHandler FileAdded;
 
         ActivationChecker Logger = new ActivationChecker();
         Animator animator = new Animator();
@@ -124,7 +124,7 @@ namespace App
 
             // A handler must be attached before any option is clicked. The add above runs
             // synchronously, so the event carries the songs it just saved.
-            fileIsadd.Invoke(type, addedlist);
+            FileAdded.Invoke(type, addedlist);
         }
 
         private void AddMusicToMyList(int number)
@@ -257,18 +257,18 @@ namespace App
             if (number == 3)
             {
                 PlaylistInputControl input = new PlaylistInputControl();
-                input.AllowMultiple = false;
+                input.IsNewPlaylist = false;
                 DialogHost wndProgress = new DialogHost();
                 wndProgress.Content = input;
                 wndProgress.Owner = Logger.GetParentWindow(this);
                 wndProgress.ShowDialog();
-                // An empty path means no entry was given. AllowMultiple is false, so at most one
-                // song is added.
-                if (input.SelectedPath != "")
+                // An empty path means no entry was given. IsNewPlaylist is false, so the path comes
+                // back as typed, with no playlist-name check, and at most one song is added.
+                if (input.InputText != "")
                 {
                     addedlist.Clear();
-                    Logger.InsertIntoMyList(input.SelectedPath, listNumber, listId);
-                    addedlist.Add(input.SelectedPath);
+                    Logger.InsertIntoMyList(input.InputText, listNumber, listId);
+                    addedlist.Add(input.InputText);
                 }
             }
         }

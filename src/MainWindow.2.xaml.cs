@@ -65,9 +65,9 @@ namespace App
                     Panel.SetZIndex(pageLoader, 2000);
                     pageLoader.Width = 260.0;
                     pageLoader.Height = 240.0;
-                    pageLoader.SubTitle = title;
-                    int index = pageItems.Index;
-                    pageLoader.ItemKey = index.ToString();
+                    pageLoader.Tag = title;
+                    int index = pageItems.PlaylistId;
+                    pageLoader.Listid = index.ToString();
                     pageLoader.MouseLeftButtonDown += lf_PreviewMouseLeftButtonDown;
                     
                     pageLoader.PreviewMouseLeftButtonDown += lf_PreviewMouseLeftButtonDown;
@@ -118,7 +118,7 @@ namespace App
                 ArrayList list1 = text;
                 NotificationWindow notice;
                 Point point;
-                int index = lb.Index;
+                int index = lb.PlaylistId;
                 // The chart and count label update even when notifications are hidden.
                 LoadChart(list1, index.ToString(), isSong);               
                 SetPageLabel(lb, text.Count);
@@ -132,14 +132,14 @@ namespace App
                         if (!isAnimating)
                         {
                             point = lb.TranslatePoint(new Point(0.0, 0.0), this);
-                            Size size = ActivationChecker.GetLargeSquare(lb.txt1, lb.txt2, lb.txt3.Text);
-                            notice.CountText = Convert.ToString(text.Count);
+                            Size size = ActivationChecker.GetLargeSquare(lb.mainCanvas, lb.mainTextBlock, lb.mainTextBlock.Text);
+                            notice.CountText = text.Count;
                             // TranslatePoint gives the entry's offset inside the window. Adding
                             // the window's Left and Top places the notice at the entry's top-left
                             // corner, e.g. 100 + 20 = 120.
                             notice.Left = this.Left + point.X;
                             notice.Top = this.Top + point.Y;
-                            notice.AnchorItem = lb;
+                            notice.AnchorElement = lb;
                             notice.Show();
                         }
                     }

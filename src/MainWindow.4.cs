@@ -84,18 +84,19 @@ namespace App
 				view.Margin = new Thickness(0.0, 5.0, 0.0, 0.0);
 				view.Cursor = Cursors.Hand;
 				view.Foreground = this.errorLog.GetBrush(EmbeddedStrings.ReadEmbeddedString(2646));
-				view.IsNew = isNew;
+				view.IsCdDrive = isNew;
 				view.ToolTip = caption;
-				view.Text = caption;
+				view.PlaylistName = caption;
+				view.DisplayText = caption;
 				if (isNew)
 				{
-					view.Text = EmbeddedStrings.ReadEmbeddedString(2665);
+					view.DisplayText = EmbeddedStrings.ReadEmbeddedString(2665);
 				}
 				else
 				{
 					// A non-numeric id throws here. The catch then reports it, the entry is not
 					// added and entryCount is unchanged, so Tags stay contiguous.
-					view.Id = Convert.ToInt32(id);
+					view.PlaylistId = Convert.ToInt32(id);
 					string count = SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(2680), EmbeddedStrings.ReadEmbeddedString(2709) + id, EmbeddedStrings.ReadEmbeddedString(2736));
 					if (!this.errorLog.NeedsUpdate())
 					{
@@ -106,10 +107,10 @@ namespace App
 							count = EmbeddedStrings.ReadEmbeddedString(2753);
 						}
 					}
-					view.Count = Convert.ToInt32(count);
+					view.ItemCount = Convert.ToInt32(count);
 					if (count != EmbeddedStrings.ReadEmbeddedString(1276))
 					{
-						view.Text = string.Concat(view.Text, EmbeddedStrings.ReadEmbeddedString(2758), count, EmbeddedStrings.ReadEmbeddedString(2761));
+						view.DisplayText = string.Concat(view.DisplayText, EmbeddedStrings.ReadEmbeddedString(2758), count, EmbeddedStrings.ReadEmbeddedString(2761));
 					}
 				}
 				view.MouseEnter += new MouseEventHandler(this.tb_MouseEnter);

@@ -68,10 +68,10 @@ namespace App
                             Point position = pageItems.TranslatePoint(new Point(0, 0), this);
                             Size size = ActivationChecker.ComputeSize(pageItems.ActualWidth, pageItems.ActualHeight, pageItems.FontFamily.LineSpacing);
 
-                            notification.Scale = new decimal(-1);
+                            notification.CountText = new decimal(-1);
                             notification.Left = this.Left + position.X;
                             notification.Top = this.Top + position.Y;
-                            notification.Target = pageItems;
+                            notification.AnchorElement = pageItems;
                             notification.Show();
                         }
                     }
@@ -82,11 +82,11 @@ namespace App
                 // With no items left, the count suffix is left out and only the title shows.
                 if (pageItems.ItemCount > 0)
                 {
-                    pageItems.DisplayText = string.Concat(new object[] { pageItems.Title, EmbeddedStrings.ReadEmbeddedString(2758), pageItems.ItemCount, EmbeddedStrings.ReadEmbeddedString(2761) });
+                    pageItems.DisplayText = string.Concat(new object[] { pageItems.PlaylistName, EmbeddedStrings.ReadEmbeddedString(2758), pageItems.ItemCount, EmbeddedStrings.ReadEmbeddedString(2761) });
                 }
                 else
                 {
-                    pageItems.DisplayText = pageItems.Title;
+                    pageItems.DisplayText = pageItems.PlaylistName;
                 }
             }
             catch (Exception error)

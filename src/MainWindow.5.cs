@@ -16,12 +16,12 @@ namespace App {
         void tb_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             try {
                 PlaylistView tile = sender as PlaylistView;
-                if (tile.Id == 0) {
+                if (tile.PlaylistId == 0) {
                     int playlistCount = Convert.ToInt32(SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(1279), EmbeddedStrings.ReadEmbeddedString(2764), EmbeddedStrings.ReadEmbeddedString(2771)));
                     DialogHost dialog = new DialogHost();
                     PlaylistInputControl input = new PlaylistInputControl();
                     input.Count = playlistCount;
-                    input.IsNew = true;
+                    input.IsNewPlaylist = true;
                     dialog.Content = input;
                     dialog.Owner = this;
                     bool ? dialogResult = dialog.ShowDialog();
@@ -223,7 +223,7 @@ namespace App {
                             this.CloseContent(null, null);
                         }
 
-                        int id = tile.Id;
+                        int id = tile.PlaylistId;
                         this.LoadPages(id.ToString());
                         // The target is the right edge of the current row, or of fallbackIndex
                         // when a different table is shown.

@@ -96,7 +96,7 @@ namespace App {
                     if (!AppSettings.DisableNotifications) {
                         if (this.IsVisible && !isAnimating) {
                             notification = new NotificationWindow();
-                            notification.SizeFactor = new decimal(1);
+                            notification.CountText = new decimal(1);
                             // This is the label's window position plus the window origin, shifted
                             // 10 left. A label at (120,40) in a window at (300,200) puts the
                             // notice at Left 410, Top 240.

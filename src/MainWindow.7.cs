@@ -215,7 +215,7 @@ namespace App
         }
         private void LoadPages(ArrayList items)
         {
-            int selected = pageItems.SelectedIndex;
+            int selected = pageItems.PlaylistId;
             LoadChart(items, selected.ToString(), false);
         }
     }

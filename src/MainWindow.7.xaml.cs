@@ -282,7 +282,7 @@ namespace App
                 LeftSetter.Call(this, 0);
                 Holder0572.Call(this, 0);
                 UpdateWindowFrame();
-                templateHost.Refresh();
+                templateHost.RefreshLayout();
                 isEdgeSnapped = true;
             }
             else
@@ -295,7 +295,7 @@ namespace App
                 Holder0572.Call(this, (Holder0082.Call(ref workArea) - StaticHolder121.Call(this)) / 2);
                 workArea = StaticHolder95.Call();
                 LeftSetter.Call(this, (Holder126.Call(ref workArea) - Holder1072.Call(this)) / 2);
-                templateHost.Refresh();
+                templateHost.RefreshLayout();
                 isEdgeSnapped = false;
                 UpdateWindowFrame();
             }

@@ -102,7 +102,7 @@ namespace App
           for (int i = 0; i < EntryPanel.Children.Count; i++)
           {
             PlaylistView view = EntryPanel.Children[i] as PlaylistView;
-            if (tableName == view.TableName)
+            if (tableName == view.Name)
               EntryItem_Click(EntryPanel.Children[i], null);
           }
         }

@@ -13,15 +13,15 @@ namespace App
             this.InitializeComponent();
         }
 
-        public string Pname { get; set; } = "";
+        public string PlaylistName { get; set; } = "";
 
-        public int Maxcount { get; set; }
+        public int Count { get; set; }
 
-        public string InputMsg { get; set; } = "";
+        public string OriginalName { get; set; } = "";
 
-        public bool IsPlayList { get; set; } = true;
+        public bool IsNewPlaylist { get; set; } = true;
 
-        public string OutMsg { get; set; } = "";
+        public string InputText { get; set; } = "";
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
@@ -30,15 +30,15 @@ namespace App
                 Holder0302.Invoke(this, BitmapFactory.Resolve(EmbeddedStrings.ReadEmbeddedString(14749)));
             }
 
-            if (this.IsPlayList)
+            if (this.IsNewPlaylist)
             {
-                // Playlist mode prefills a default name ending in Maxcount. The text is then fully
+                // Playlist mode prefills a default name ending in Count. The text is then fully
                 // selected so typing replaces it.
-                this.inputBox.Text = EmbeddedStrings.ReadEmbeddedString(1279) + this.Maxcount.ToString();
+                this.inputBox.Text = EmbeddedStrings.ReadEmbeddedString(1279) + this.Count.ToString();
             }
             else
             {
-                this.inputBox.Text = this.InputMsg;
+                this.inputBox.Text = this.OriginalName;
             }
 
             this.inputBox.Focus();
@@ -47,7 +47,7 @@ namespace App
 
         private void button1_Click(object sender, RoutedEventArgs e)
         {
-            if (this.IsPlayList)
+            if (this.IsNewPlaylist)
             {
                 // Trims only spaces, not tabs or line breaks.
                 string v = this.inputBox.Text.Trim(' ');
@@ -63,13 +63,13 @@ namespace App
                 }
                 else
                 {
-                    this.Pname = v;
+                    this.PlaylistName = v;
                 }
             }
             else
             {
                 // Other inputs are taken as typed, with no duplicate check.
-                this.OutMsg = this.inputBox.Text.Trim(' ');
+                this.InputText = this.inputBox.Text.Trim(' ');
             }
 
             ((DialogHost)this.Logger.GetParentWindow(this)).CloseDialog();

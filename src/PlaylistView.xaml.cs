@@ -17,7 +17,7 @@ namespace App
         {
             (this).InitializeComponent();
         }
-        public int Nums
+        public int ItemCount
         {
             get
             {
@@ -28,7 +28,7 @@ namespace App
                 nums = value;
             }
         }
-        public int Playlistid
+        public int PlaylistId
         {
             get
             {
@@ -50,7 +50,7 @@ namespace App
                 playlistName = value;
             }
         }
-        public bool Iscd
+        public bool IsCdDrive
         {
             get
             {
@@ -61,7 +61,7 @@ namespace App
                 isCd = value;
             }
         }
-        public string Text
+        public string DisplayText
         {
             get
             {

@@ -68,12 +68,12 @@ namespace App
                                 // The count suffix is shown only when the playlist has items.
                                 if (pageItems.ItemCount > 0)
                                 {
-                                    pageItems.Title = string.Concat(new object[] { input.InputText, EmbeddedStrings.ReadEmbeddedString(2758),
+                                    pageItems.DisplayText = string.Concat(new object[] { input.InputText, EmbeddedStrings.ReadEmbeddedString(2758),
                                         pageItems.ItemCount, EmbeddedStrings.ReadEmbeddedString(2761) });
                                 }
                                 else
                                 {
-                                    pageItems.Title = input.InputText;
+                                    pageItems.DisplayText = input.InputText;
                                 }
                             }
                             else
@@ -128,7 +128,7 @@ namespace App
                     if (errorLog.Confirm(BitmapFactory.Translate(EmbeddedStrings.ReadEmbeddedString(3181))))
                     {
                         SqliteHelper.ExecuteNonQuery(string.Format(EmbeddedStrings.ReadEmbeddedString(3012), pageItems.PlaylistId));
-                        pageItems.Title = pageItems.PlaylistName;
+                        pageItems.DisplayText = pageItems.PlaylistName;
                         pageItems.ItemCount = 0;
                         // The notice appears only when silent mode is off, the window is visible
                         // and no animation is running.
@@ -136,12 +136,12 @@ namespace App
                         {
                             notice = new NotificationWindow();
                             position = pageItems.TranslatePoint(new Point(0d, 0d), this);
-                            ActivationChecker.MeasureText(pageItems.Title, pageItems.FontSize, pageItems.FontFamily.Source);
+                            ActivationChecker.MeasureText(pageItems.DisplayText, pageItems.FontSize, pageItems.FontFamily.Source);
                             // The thumbnail count is read here, before the panel is cleared below.
                             notice.Margin = new Thickness(-thumbnailPanel.Children.Count);
                             notice.Left = this.Left + position.X;
                             notice.Top = this.Top + position.Y;
-                            notice.AnchorView = pageItems;
+                            notice.AnchorElement = pageItems;
                             notice.Show();
                         }
                         thumbnailPanel.Children.Clear();
@@ -173,7 +173,7 @@ namespace App
                 int l = view.ItemCount + int_even;
                 index = string.Concat(str2, l.ToString(), EmbeddedStrings.ReadEmbeddedString(2761));
                 view.ItemCount = view.ItemCount + int_even;
-                view.Title = view.PlaylistName + index;
+                view.DisplayText = view.PlaylistName + index;
             }
         }
 

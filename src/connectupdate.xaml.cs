@@ -38,7 +38,7 @@ namespace App
         }
         #endregion
         #region 用于提醒的数字
-        public decimal Num
+        public decimal CountText
         {
             get
             {
@@ -79,7 +79,7 @@ namespace App
             }
         }
 
-        public FrameworkElement Finput
+        public FrameworkElement AnchorElement
         {
             get
             {
@@ -112,8 +112,8 @@ namespace App
             {
             }
             #region 设置对话框的背景和位置
-            this.Background = (Brush)App.Fi(this);
-            this.Left = App.Ci(this);
+            this.Background = new ImageBrush(new ActivationChecker().LoadImage(EmbeddedStrings.ReadEmbeddedString(141)));
+            this.Left = MainWindow.BassLevelLeft + (MainWindow.TrebleLevelLeft - this.ActualWidth) / 2;
             #endregion
             closeTimer = new DispatcherTimer();
             closeTimer.Interval = new TimeSpan(0, 0, 0, 0, 3000);
@@ -146,7 +146,7 @@ namespace App
             }
             else
             {
-                messageText.Text = Num.ToString();
+                messageText.Text = CountText.ToString();
                 messageText.Foreground = System.Windows.Media.Brushes.White;
 
             }

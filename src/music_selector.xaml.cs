@@ -26,7 +26,7 @@ namespace App {
         public DriveListView() {
             this.InitializeComponent();
         }
-        public int SelectedCD {
+        public int SelectedDrive {
             get {
                 return this.selectedCd;
             }

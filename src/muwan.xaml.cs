@@ -25,7 +25,7 @@ namespace App
         public ItemPicker()
         { this.InitializeComponent(); }
 
-        public DataTable Dtinput
+        public DataTable Table
         { set { sourceTable = value; } get { return sourceTable; } }
         //创建事件-文本框输入时
         private void textBox1_TextChanged(object sender, TextChangedEventArgs e)
