@@ -33,7 +33,7 @@ namespace App
                         // This reads the key's default value. The text must match the description
                         // passed to Register in button3_Click, or registered types show unticked.
                         string menutext = ckeyValueName.GetValue("").ToString();
-                        if (menutext.Equals("播放列表(" + b.Tag.ToString()))
+                        if (menutext.Equals(EmbeddedStrings.ReadEmbeddedString(1090) + b.Tag.ToString()))
                         {
                             b.IsChecked = true;
                         }
@@ -88,9 +88,9 @@ namespace App
                     CheckBox b = stackPanel.Children[i] as CheckBox;
                     if (b.IsChecked == true)
                     {
-                        // For Tag ".mp3" the icon path is AppPath + "IconPart.mp3IconSuffix".
-                        spec.Register(b.Tag.ToString(), AppSettings.AppPath + "CommandPart" + AppSettings.ExeName, "播放列表(" + b.Tag.ToString(),
-                            AppSettings.AppPath + "IconPart" + b.Tag.ToString().Replace("ExtensionPart", "") + "IconSuffix", AppSettings.AppName);
+                        // The same values as MainWindow's own Register call.
+                        spec.Register(b.Tag.ToString(), AppSettings.AppDirectory + EmbeddedStrings.ReadEmbeddedString(1087) + AppSettings.ExecutableName, EmbeddedStrings.ReadEmbeddedString(1090) + b.Tag.ToString(),
+                            AppSettings.AppDirectory + EmbeddedStrings.ReadEmbeddedString(1103) + b.Tag.ToString().Replace(EmbeddedStrings.ReadEmbeddedString(1118), "") + EmbeddedStrings.ReadEmbeddedString(1121), AppSettings.AppName);
                     }
                     else
                     {
