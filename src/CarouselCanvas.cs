@@ -84,8 +84,9 @@ namespace App
             initTime = DateTime.Now;
             // A 15 ms interval gives roughly 66 ticks per second.
             timer.Interval = new TimeSpan(0, 0, 0, 0, 15);
-            timer.Tick += new EventHandler(timer1_Tick);
             timer.Tick -= new EventHandler(timer1_Tick);
+            timer.Tick += new EventHandler(timer1_Tick);
+            ResumeAnimation();
         }
 
         public void PauseAnimation() //Stop The Timer

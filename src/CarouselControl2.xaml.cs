@@ -69,7 +69,6 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
             Canvas.SetLeft(SpinnerIndicator, Canvas.GetLeft(PlayImage) - (SpinnerIndicator.ActualWidth - PlayImage.ActualWidth) / 2);
             Canvas.SetTop(SpinnerIndicator, Canvas.GetTop(PlayImage) - (SpinnerIndicator.ActualHeight - PlayImage.ActualHeight) / 2);
             SpinnerIndicator.Start();
-            SpinnerIndicator.PauseAnimation();
         }
     }
 

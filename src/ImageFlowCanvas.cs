@@ -75,8 +75,9 @@ namespace App
                 return;
             }
             (timer).Interval = TimeSpan.FromMilliseconds(20);
-            (timer).Tick += new System.EventHandler(timer1_Tick);
             (timer).Tick -= new System.EventHandler(timer1_Tick);
+            (timer).Tick += new System.EventHandler(timer1_Tick);
+            StartAnimation();
         }
         public void StopAnimation()
         {
