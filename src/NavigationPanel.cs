@@ -43,6 +43,11 @@ namespace App {
 			InitNavigationList();
 		}
 		
+		private void LoadVisual(string path) {
+			// Played in the host window, as OptionsPanel plays its visual after a save.
+			Logger.PlayVisual(path, 0, Logger.GetHostWindow(this));
+		}
+		
 		private void InitNavigationList() {
 			// This cast relies on every item being a ListBoxItem, as the XAML declares them.
 			foreach(ListBoxItem item in NavigationList.Items) {
