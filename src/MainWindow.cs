@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
@@ -33,6 +34,11 @@ namespace App
         Marker.Slider.IsMoveToPointEnabled = true;
         Marker.Slider.Value = 0;
         outputHandle = new WindowInteropHelper(this).Handle;
+        // A second launch sends its file here with WM_COPYDATA (MainApplication.OnStartup); the
+        // filter lets it through when this instance runs elevated.
+        ChangeWindowMessageFilter(CopyDataMessage, 1);
+        HwndSource.FromHwnd(outputHandle).RemoveHook(ReceiveCopyData);
+        HwndSource.FromHwnd(outputHandle).AddHook(ReceiveCopyData);
         // Bass.Net registration is done before any Bass call.
         BassNet.Registration(EmbeddedStrings.ReadEmbeddedString(550), EmbeddedStrings.ReadEmbeddedString(585));
         // Device -1 is the default output at 44100 Hz. It is bound to the window handle taken
@@ -83,6 +89,8 @@ namespace App
         errorLog.RefreshState();
         RestoreWindowState();
         UpdateLayout();
+        // The resize handles go on LayoutRoot, sized from the restored window.
+        templateHost = new ResizeAdorner(this, (ControlTemplate)FindResource("ResizeThumbTemplate"));
         // The count is the rows that fit below ContentCanvas, rounded up, plus one. For example, a
         // height of 1080, a top of 120 and an itemHeight of 40 give ceil(960 / 40) + 1 = 25.
         maxPages = Convert.ToInt32(Math.Ceiling((SystemParameters.PrimaryScreenHeight - Canvas.GetTop(ContentCanvas)) / itemHeight)) + 1;
@@ -143,6 +151,21 @@ namespace App
         // Any failure above only gets logged, and the setup steps after it do not run.
         errorLog.LogException(exception);
       }
+    }
+
+    /// <summary>
+    /// Hands the path that a second launch sends to the player, as a file given on the command
+    /// line is.
+    /// </summary>
+    private IntPtr ReceiveCopyData(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+    {
+      if (msg == CopyDataMessage)
+      {
+        CopyDataStruct data = (CopyDataStruct)Marshal.PtrToStructure(lParam, typeof(CopyDataStruct));
+        OpenFile(data.name);
+        handled = true;
+      }
+      return IntPtr.Zero;
     }
 
     private void WriteTrackLog(DateTime input)
