@@ -247,7 +247,7 @@ namespace App
                 }
 
                 Bass.BASS_ChannelPlay(streamHandle, false);//播放歌曲
-                autoAdvanceTimer.Stop();
+                autoAdvanceTimer.Start();
                 IsPlaying = false;
                 // BeginInvoke shows the message after this handler returns instead of blocking it.
                 this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(context.ShowMessage));
