@@ -25,7 +25,13 @@ namespace Un4seen.Bass
 
     public enum BASSAttribute
     {
-        BASS_ATTRIB_TEMPO_FREQ
+        BASS_ATTRIB_TEMPO_FREQ,
+        BASS_ATTRIB_VOL
+    }
+
+    public enum BASSConfig
+    {
+        BASS_CONFIG_GVOL_STREAM = 5
     }
 
     public enum BASSActive
@@ -69,6 +75,7 @@ namespace Un4seen.Bass
         private static readonly Dictionary<int, Channel> channels = new Dictionary<int, Channel>();
         private static readonly Dictionary<int, int> effectOwners = new Dictionary<int, int>();
         private static readonly HashSet<int> plugins = new HashSet<int>();
+        private static readonly Dictionary<BASSConfig, int> config = new Dictionary<BASSConfig, int>();
 
         private enum State { Stopped, Playing, Paused }
 
@@ -152,6 +159,13 @@ namespace Un4seen.Bass
                 return false;
             }
             initialized = true;
+            return true;
+        }
+
+        /// <summary>Keeps a setting, such as the volume of every stream (0 to 10000).</summary>
+        public static bool BASS_SetConfig(BASSConfig option, int newvalue)
+        {
+            config[option] = newvalue;
             return true;
         }
 
