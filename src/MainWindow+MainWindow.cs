@@ -41,7 +41,7 @@ namespace App
               {
                 previousTarget.Visibility = Visibility.Hidden;
               }
-              allowToggle = !allowToggle;
+              cacheEnabled = !cacheEnabled;
               ServiceHolder115.Invoke(this, null, null);
               if (Plot.Children[index].GetType() == typeof(CarouselControl2))
               {
@@ -127,15 +127,15 @@ namespace App
             // instead of opening.
             if (AppSettings.AutoClosePanel)
             {
-              allowToggle = true;
+              cacheEnabled = true;
             }
-            if (allowToggle)
+            if (cacheEnabled)
             {
               if (commandBindings != null)
               {
                 commandBindings.CloseWithAnimation();
               }
-              allowToggle = false;
+              cacheEnabled = false;
               Thumbnail.Visibility = Visibility.Hidden;
             }else
             {
@@ -144,7 +144,7 @@ namespace App
               Canvas.SetTop(Thumbnail, point.Y);
               Thumbnail.Visibility = Visibility.Visible;
               commandBindings.Show();
-              allowToggle = true;
+              cacheEnabled = true;
               if (IsLocked)
               {
                 ScheduleTagUpdate();
@@ -299,6 +299,25 @@ namespace App
           {
             dataStore.Hide();
           }
+        }
+        private void HandleFooterAction(double volume)
+        {
+          try
+          {
+            // The popup's 0 to 100 becomes the 0 to 10000 of the volume BASS gives every stream,
+            // so the next track plays at it too. It is saved where RestoreWindowState reads it.
+            Bass.BASS_SetConfig(BASSConfig.BASS_CONFIG_GVOL_STREAM, Convert.ToInt32(volume * 100d));
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            values.Add(EmbeddedStrings.ReadEmbeddedString(1630), volume);
+            SqliteHelper.Update(EmbeddedStrings.ReadEmbeddedString(1197), values, EmbeddedStrings.ReadEmbeddedString(1241));
+          }
+          catch (Exception e){errorLog.Write(e);}
+        }
+        private void InitFirstPlayMusic(int volume, bool muted)
+        {
+          // Sets the new stream's own volume (0 to 100) before it first plays; muted starts it
+          // silent.
+          Bass.BASS_ChannelSetAttribute(streamHandle, BASSAttribute.BASS_ATTRIB_VOL, muted ? 0f : volume / 100f);
         }
 
 	}

@@ -79,7 +79,7 @@ namespace App {
                 pageName = settingsRow[EmbeddedStrings.ReadEmbeddedString(1938)].ToString();
                 hasGroups = System.Convert.ToBoolean(settingsRow[EmbeddedStrings.ReadEmbeddedString(1949)]);
                 hasGroups = false;
-                allowToggle = System.Convert.ToBoolean(settingsRow[EmbeddedStrings.ReadEmbeddedString(2057)]);
+                cacheEnabled = System.Convert.ToBoolean(settingsRow[EmbeddedStrings.ReadEmbeddedString(2057)]);
                 LoadPageFields();
             }
             catch (System.Exception ex) {
@@ -112,7 +112,7 @@ namespace App {
                 values.Add(EmbeddedStrings.ReadEmbeddedString(1949), hasGroups.ToString());
                 values.Add(EmbeddedStrings.ReadEmbeddedString(1900), lastValue);
                 values.Add(EmbeddedStrings.ReadEmbeddedString(1919), isHidden.ToString());
-                values.Add(EmbeddedStrings.ReadEmbeddedString(2057), allowToggle.ToString());
+                values.Add(EmbeddedStrings.ReadEmbeddedString(2057), cacheEnabled.ToString());
                 // While an animation runs, size and position are left out, so the database keeps
                 // the last values saved outside an animation.
                 if ((isAnimating == false)) {

@@ -110,7 +110,7 @@ namespace App
             }
         }
 
-        private void ShowChartNotice(ArrayList text, PlaylistView lb, bool isSong)
+        private void AddFilesSub(ArrayList text, PlaylistView lb, bool isSong)
         {
 
             try

@@ -140,7 +140,7 @@ namespace App
                 // reported below.
                 string palid = SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(2680), string.Concat(EmbeddedStrings.ReadEmbeddedString(3448), SqliteHelper.EscapeQuotes(items[0].ToString()), EmbeddedStrings.ReadEmbeddedString(3599)), EmbeddedStrings.ReadEmbeddedString(1271));
                 SqliteHelper.Update(EmbeddedStrings.ReadEmbeddedString(2680), string.Concat(EmbeddedStrings.ReadEmbeddedString(3654), SqliteHelper.EscapeQuotes(element.BodyText.Text)), string.Concat(EmbeddedStrings.ReadEmbeddedString(3667), palid));
-                MoveItemsToPlaylist(items, tfeed, true);
+                AddFilesSub(items, tfeed, true);
                 DisplayPage(element, true);
             }
             catch (Exception ex)

@@ -160,7 +160,7 @@ namespace App {
         private void HandleCommand(string command) {
             if (command == EmbeddedStrings.ReadEmbeddedString(3200)) {
                 // Handlers are called with null sender and args and must not use them.
-                PlayPauseButton_Click(null, null);
+                imgplay_MouseLeftButtonDown(null, null);
                 // IsPlaying is read after the toggle, so the icon matches the new state.
                 if (!IsPlaying) {
                     commandBindings.logoImage.Source = errorLog.LoadImage(EmbeddedStrings.ReadEmbeddedString(3868));
@@ -169,14 +169,14 @@ namespace App {
                 }
             }
             if (command == EmbeddedStrings.ReadEmbeddedString(4150)) {
-                NextButton_Click(null, null);
+                Image_MouseLeftButtonDown_3(null, null);
             }
             if (command == EmbeddedStrings.ReadEmbeddedString(4159)) {
-                PreviousButton_Click(null, null);
+                Image_MouseLeftButtonDown_4(null, null);
             }
         }
         private void HandleKeyDown(System.Windows.Input.KeyEventArgs e) {
-            Window_KeyDown(null, e);
+            namemain_PreviewKeyDown(null, e);
             // Marked handled so the key is not processed again further up the tree.
             e.Handled = true;
         }

@@ -16,7 +16,11 @@ namespace App
             Idle = 0,
             Starting = 1,
             Running = 2,
-            Stopped = 3
+            Stopped = 3,
+            // The repeat-one mode that ApplyOrderFilter calls Idle: MoveToNextPage replays the
+            // row in it, and SaveWindowState stores it under the same name ApplyOrderFilter reads.
+            None = Idle,
+            Normal = Idle
         }
 
         [StructLayout(LayoutKind.Sequential)]

@@ -221,7 +221,7 @@ namespace App
             originalTop = InstanceHolder59.Invoke(window);
             originalLeft = SingletonHolder139.Invoke(window);
 
-            window.OnResizeCompleted();
+            window.UpdateWindowFrame();
 
 
         }

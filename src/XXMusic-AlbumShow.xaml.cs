@@ -119,7 +119,7 @@ namespace App
                         }
                         // At least three children remain after the removal, so index 0 always
                         // exists.
-                        PlaylistView_Click(EntryPanel.Children[0], null);
+                        tb_MouseLeftButtonDown(EntryPanel.Children[0], null);
                     }
                 }
 
