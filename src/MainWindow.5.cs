@@ -39,6 +39,7 @@ namespace App {
                         // name.
                         string newId = SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(1279), string.Concat(EmbeddedStrings.ReadEmbeddedString(2811), SqliteHelper.EscapeQuotes(name), EmbeddedStrings.ReadEmbeddedString(1238)), EmbeddedStrings.ReadEmbeddedString(1365));
                         AppendLine(name, newId);
+                        LoadEntries();
                         // AppendLine adds the new tile at the end. This block moves it in front of
                         // the last two children, so A,B,C,X,Y plus N becomes A,B,C,N,X,Y.
                         if (this.EntryPanel.Children.Count > 2) {
@@ -220,7 +221,7 @@ namespace App {
                         this.pageItems = tile;
                         this.ChartScroller.ScrollToHome();
                         if (this.contentLoaded) {
-                            this.CloseContent(null, null);
+                            this.lf_PreviewMouseLeftButtonDown(null, null);
                         }
 
                         int id = tile.Id;

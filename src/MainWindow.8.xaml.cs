@@ -144,6 +144,21 @@ namespace App
             }
         }
 
+        /// <summary>
+        /// The 180 by 160 card is not for resizing: while it shows, the resize handles that
+        /// ResizeAdorner puts on LayoutRoot are hidden, and they come back with the full view.
+        /// </summary>
+        private void MiniReally(bool mini)
+        {
+            foreach (UIElement child in LayoutRoot.Children)
+            {
+                if (child is System.Windows.Controls.Primitives.Thumb)
+                {
+                    child.Visibility = mini ? Visibility.Collapsed : Visibility.Visible;
+                }
+            }
+        }
+
         private void cavmain_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // OriginalSource is the innermost element hit, so clicks on the card's items do not

@@ -103,12 +103,12 @@ namespace App
           {
             PlaylistView view = EntryPanel.Children[i] as PlaylistView;
             if (tableName == view.TableName)
-              EntryItem_Click(EntryPanel.Children[i], null);
+              tb_MouseLeftButtonDown(EntryPanel.Children[i], null);
           }
         }
         else
         {
-          EntryItem_Click(EntryPanel.Children[0], null);
+          tb_MouseLeftButtonDown(EntryPanel.Children[0], null);
         }
         ContentRendered += new EventHandler(MainWindow_ContentRendered);
         animateEnabled = true;
@@ -161,6 +161,103 @@ namespace App
       values[3] = signature;
       values[4] = EmbeddedStrings.ReadEmbeddedString(1238);
       SqliteHelper.Update(table, string.Concat(values), EmbeddedStrings.ReadEmbeddedString(1241));
+    }
+
+    /// <summary>
+    /// Gives every playlist entry the width of the widest caption. tb_MouseLeftButtonDown moves
+    /// the marker under an entry by the entry's width times its Tag, so all need one width.
+    /// </summary>
+    private void LoadEntries()
+    {
+      double width = 0;
+      foreach (PlaylistView view in EntryPanel.Children)
+      {
+        Size size = ActivationChecker.MeasureText(view.Text, view.FontSize, view.FontFamily.Source);
+        Thickness margin = view.mainTextBlock.Margin;
+        width = Math.Max(width, size.Width + margin.Left + margin.Right);
+      }
+      foreach (PlaylistView view in EntryPanel.Children)
+      {
+        view.Width = width;
+      }
+    }
+
+    /// <summary>
+    /// Window_Loaded hides the window while it sets it up; once its content is drawn it is shown.
+    /// The ChildWindow comes back if it was open at the last close (the saved flag is restored
+    /// set, and Image_MouseLeftButtonDown_1 opens it only from unset), and a file handed over
+    /// before the window was ready is played.
+    /// </summary>
+    private void MainWindow_ContentRendered(object sender, EventArgs e)
+    {
+      Visibility = Visibility.Visible;
+      if (!AppSettings.DisableAnimations)
+      {
+        animator.ScaleIn(this, this, 400, new Point(0.5, 0.5), 0d, 1d);
+      }
+      if (cacheEnabled)
+      {
+        cacheEnabled = false;
+        Image_MouseLeftButtonDown_1(null, null);
+      }
+      if (inputFile != "")
+      {
+        LoadPageData();
+      }
+    }
+
+    /// <summary>
+    /// Plays a file given on the command line or sent by a second start. InputFile plays it at
+    /// once when the window is ready; otherwise MainWindow_ContentRendered does.
+    /// </summary>
+    public void OpenFile(string path)
+    {
+      InputFile = path;
+    }
+
+    /// <summary>
+    /// Plays the handed-over file: its row in the shown playlist, or else a new row that it is
+    /// added as, the way the add-files panel adds one. The file is taken once, so it is not added
+    /// again later.
+    /// </summary>
+    private void LoadPageData()
+    {
+      string path = inputFile;
+      inputFile = "";
+      try
+      {
+        // CD tracks are no playlist, so the first playlist takes the file then.
+        if (isLocalSource)
+        {
+          tb_MouseLeftButtonDown(EntryPanel.Children[0], null);
+        }
+        System.Data.DataRowCollection rows = dataSet.Tables[columnName].Rows;
+        int index = -1;
+        for (int i = 0; i < rows.Count; i++)
+        {
+          if (string.Equals(rows[i][EmbeddedStrings.ReadEmbeddedString(2466)].ToString(), path, StringComparison.OrdinalIgnoreCase))
+            index = i;
+        }
+        if (index == -1)
+        {
+          index = rows.Count;
+          errorLog.InsertIntoMyList(path, index + 1, pageItems.Index.ToString());
+          System.Collections.ArrayList files = new System.Collections.ArrayList();
+          files.Add(path);
+          AddFilesSub(files, pageItems, false);
+          // Nothing to play when the row could not be added.
+          if (rows.Count == index)
+            return;
+        }
+        fallbackIndex = index;
+        currentIndex = index;
+        tableName = columnName;
+        RefreshTrackView();
+      }
+      catch (Exception exception)
+      {
+        errorLog.LogException(exception);
+      }
     }
   }
 }

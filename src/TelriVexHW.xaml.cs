@@ -35,7 +35,7 @@ namespace App
                 {
                     if (e.Source != previewImage && contentLoaded)
                     {
-                        close_Click(null, null);
+                        lf_PreviewMouseLeftButtonDown(null, null);
                     }
                 }
 
@@ -131,15 +131,15 @@ namespace App
                     // name, ordinal and case-sensitive; a null field never matches.
                     if (string.Equals(pageTitle, e.Key.ToString()))
                     {
-                        open_Click(null, null);
+                        cavleftset_MouseLeftButtonDown(null, null);
                     }
                     if (string.Equals(pageSubtitle, e.Key.ToString()))
                     {
-                        save_Click(null, null);
+                        Image_MouseLeftButtonDown_4(null, null);
                     }
                     if (string.Equals(pageBody, e.Key.ToString()))
                     {
-                        print_Click(null, null);
+                        Image_MouseLeftButtonDown_3(null, null);
                     }
                     if (string.Equals(pageNote, e.Key.ToString()))
                     {
@@ -175,18 +175,18 @@ namespace App
                     {
                         if (string.Equals(pageCaption, e.Key.ToString()))
                         {
-                            advance_Click(null, null);
+                            imgplay_MouseLeftButtonDown(null, null);
                             lastUpdate = DateTime.Now;
                         }
                     }
 
                     if (string.Equals(pageStatus, e.Key.ToString()))
                     {
-                        settings_Click(null, null);
+                        ResetViewer();
                     }
                     if (string.Equals(pageFooter, e.Key.ToString()))
                     {
-                        help_Click(null, null);
+                        imgsearch_MouseLeftButtonDown(null, null);
                     }
                 }
             }
@@ -197,6 +197,71 @@ namespace App
            
 
 
+        }
+
+        /// <summary>
+        /// Reads the Ctrl shortcuts that the key bindings page saves. The fields take the page's
+        /// keys in the page's order, which namemain_PreviewKeyDown follows: the add-files panel,
+        /// previous, next, mute, louder, quieter, play or pause, stop and search.
+        /// </summary>
+        private void LoadPageFields()
+        {
+            System.Data.DataRow keys = SqliteHelper.QueryDataSet("Select * FROM KeyboardShortcuts where local=0").Tables[0].Rows[0];
+            pageTitle = keys["FindInFiles"].ToString();
+            pageSubtitle = keys["Left"].ToString();
+            pageBody = keys["Right"].ToString();
+            pageNote = keys["Mute"].ToString();
+            pageSource = keys["Up"].ToString();
+            pageLink = keys["Down"].ToString();
+            pageCaption = keys["Like"].ToString();
+            pageStatus = keys["Stop"].ToString();
+            pageFooter = keys["Search"].ToString();
+        }
+
+        /// <summary>
+        /// The bar buttons grow a little under the pointer, as the options of the pop-up panels
+        /// do, and shrink back when it leaves.
+        /// </summary>
+        private void btn_MouseEnter(object sender, MouseEventArgs e)
+        {
+            animator.ScaleIn(sender as FrameworkElement, this, 200, new System.Windows.Point(0.5, 0.5), 1, 1.1);
+        }
+
+        private void btn_MouseLeave(object sender, MouseEventArgs e)
+        {
+            animator.ScaleIn(sender as FrameworkElement, this, 200, new System.Windows.Point(0.5, 0.5), 1.1, 1);
+        }
+
+        /// <summary>
+        /// The side panels stand for the missing title bar: pressing on the panel itself, not on
+        /// one of its buttons or texts, moves the window. The new place is recorded as a resize
+        /// records the new size.
+        /// </summary>
+        private void cavtopnew_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.OriginalSource == sender)
+            {
+                errorLog.DragMoveWindow(this);
+                UpdateWindowFrame();
+            }
+        }
+
+        private void canvas2_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            cavtopnew_MouseDown(sender, e);
+        }
+
+        /// <summary>
+        /// A double click on a side panel maximizes or restores the window, as the maximize button
+        /// does. Handling it keeps the second press from starting a move.
+        /// </summary>
+        private void namemain_PreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            if (e.OriginalSource == MarkerCanvas || e.OriginalSource == bottomCanvas)
+            {
+                closeMax1_MouseLeftButtonDown(sender, e);
+                e.Handled = true;
+            }
         }
 
 
@@ -212,7 +277,7 @@ namespace App
             }
         }
 
-        public  void windowLyricsSet()
+        public  void UpdateWindowFrame()
         {
             TrebleLevelLeft = this.ActualWidth;
             TrebleLevelRight = this.ActualHeight;
@@ -236,7 +301,7 @@ namespace App
             sliderSeek.ApplySelectedBackground();
         }
 
-        private void SetBackground(string path)
+        private void ShowImage(string path)
         {
             // pageName is set first because the seek panel's selected background is read from it
             // when that panel next opens.
@@ -272,7 +337,75 @@ namespace App
 
         }
 
-        private void OnMenuItemSelected(string itemName)
+        /// <summary>
+        /// Opens the search over the shown playlist, once: tb_MouseLeftButtonDown points an open
+        /// search at the next playlist shown, so it stays open beside the window.
+        /// </summary>
+        private void imgsearch_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                for (int i = 0; i < Application.Current.Windows.Count; i++)
+                {
+                    DialogHost open = Application.Current.Windows[i] as DialogHost;
+                    if (open != null && open.Content is ItemPicker)
+                    {
+                        open.Activate();
+                        return;
+                    }
+                }
+                ItemPicker picker = new ItemPicker();
+                picker.Table = dataSet.Tables[columnName];
+                picker.selectitem += new ItemPicker.ItemSelectedHandler(ShowSearchResult);
+                DialogHost host = new DialogHost();
+                host.Content = picker;
+                host.Owner = this;
+                host.Show();
+            }
+            catch (Exception m)
+            {
+                errorLog.ExceptReport(m);
+            }
+        }
+
+        /// <summary>
+        /// A found song (by its id) is selected and scrolled to the middle of the list, as
+        /// RefreshTrackView scrolls; asked to play, it plays as a clicked row does.
+        /// </summary>
+        private void ShowSearchResult(int id, bool isplay)
+        {
+            try
+            {
+                System.Data.DataRowCollection rows = dataSet.Tables[columnName].Rows;
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    if (Convert.ToInt32(rows[i][EmbeddedStrings.ReadEmbeddedString(1271)]) != id)
+                    {
+                        continue;
+                    }
+                    ApplyRowBrush(fallbackIndex, BrushForParity(fallbackIndex));
+                    fallbackIndex = i;
+                    if (isplay)
+                    {
+                        currentIndex = i;
+                        tableName = columnName;
+                        RefreshTrackView();
+                        return;
+                    }
+                    double offset = (i + 1) * itemHeight - ChartScroller.ActualHeight / 2;
+                    scrollOffset = offset < 0 ? 0 : offset;
+                    ChartScroller.ScrollToVerticalOffset(scrollOffset);
+                    ShowPage();
+                    return;
+                }
+            }
+            catch (Exception m)
+            {
+                errorLog.ExceptReport(m);
+            }
+        }
+
+        private void ExecuteCommand(string itemName)
         {
             try
             {
@@ -344,6 +477,33 @@ namespace App
             // caught here.
             process.StartInfo.Arguments = AppSettings.WebUrl;
             process.Start();
+        }
+
+        /// <summary>
+        /// The second link opens the address it shows, the way weburl_MouseLeftButtonDown opens
+        /// the site.
+        /// </summary>
+        private void weburl2_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                Process process = new Process();
+                process.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
+                process.StartInfo.Arguments = BottomText.Text;
+                process.Start();
+            }
+            catch (Exception m)
+            {
+                errorLog.ExceptReport(m);
+            }
+        }
+
+        /// <summary>
+        /// The menu's about item names the program and its version, as the status line does.
+        /// </summary>
+        private void about_Click(object sender, RoutedEventArgs e)
+        {
+            errorLog.ShowMessage(AppSettings.AppName + EmbeddedStrings.ReadEmbeddedString(939) + AppSettings.Version);
         }
 
         private void txtreg_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
