@@ -195,7 +195,7 @@ namespace App
       double width = 0;
       foreach (PlaylistView view in EntryPanel.Children)
       {
-        Size size = ActivationChecker.MeasureText(view.Text, view.FontSize, view.FontFamily.Source);
+        Size size = ActivationChecker.MeasureText(view.DisplayText, view.FontSize, view.FontFamily.Source);
         Thickness margin = view.mainTextBlock.Margin;
         width = Math.Max(width, size.Width + margin.Left + margin.Right);
       }
@@ -264,7 +264,7 @@ namespace App
         if (index == -1)
         {
           index = rows.Count;
-          errorLog.InsertIntoMyList(path, index + 1, pageItems.Index.ToString());
+          errorLog.InsertIntoMyList(path, index + 1, pageItems.PlaylistId.ToString());
           System.Collections.ArrayList files = new System.Collections.ArrayList();
           files.Add(path);
           AddFilesSub(files, pageItems, false);
