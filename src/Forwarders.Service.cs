@@ -465,14 +465,6 @@ namespace App
         }
     }
 
-    public static class SharedHolder139
-    {
-        public static void InvokeInstance(ButtonBase button, RoutedEventHandler handler)
-        {
-            button.Click += handler;
-        }
-    }
-
     public static class SharedHolder148
     {
         public static void Invoke<T>(List<T> list, T item)
@@ -504,19 +496,6 @@ namespace App
         public static void Call(AppDomain domain, ResolveEventHandler handler)
         {
             domain.ResourceResolve += handler;
-        }
-    }
-
-    public static class SingletonHolder040
-    {
-        public static Uri Invoke(string uriString, UriKind uriKind)
-        {
-            return new Uri(uriString, uriKind);
-        }
-
-        public static Uri InvokeStatic(string uriString, UriKind uriKind)
-        {
-            return Invoke(uriString, uriKind);
         }
     }
 

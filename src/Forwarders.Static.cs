@@ -45,12 +45,6 @@ namespace App
         public static void InvokeInstance(FrameworkElement element, Thickness margin) { element.Margin = margin; }
     }
 
-    public static class StaticHolder40
-    {
-        public static void Call(FrameworkElement element, RoutedEventHandler handler) { element.Loaded += handler; }
-        public static void InvokeInstance(FrameworkElement element, RoutedEventHandler handler) { Call(element, handler); }
-    }
-
     public static class StaticHolder47
     {
         public static BitmapImage Get() { return new BitmapImage(); }
@@ -133,21 +127,10 @@ namespace App
         public static string Call(ref DateTime time, string format) { return time.ToString(format); }
     }
 
-    public static class StaticHolder115
-    {
-        public static void Invoke(object component, Uri resourceLocator) { Application.LoadComponent(component, resourceLocator); }
-        public static void InvokeStatic(object component, Uri resourceLocator) { Invoke(component, resourceLocator); }
-    }
-
     public static class StaticHolder121
     {
         public static double Invoke(FrameworkElement element) { return element.ActualWidth; }
         public static double Call(FrameworkElement element) { return Invoke(element); }
-    }
-
-    public static class StaticHolder122
-    {
-        public static void InvokeInstance(Selector selector, SelectionChangedEventHandler handler) { selector.SelectionChanged += handler; }
     }
 
     public static class StaticHolder126
