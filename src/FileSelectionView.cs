@@ -63,7 +63,7 @@ namespace App
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             NormalBrush =(Brush) (new BrushConverter()).ConvertFrom(Const.rectangle1Stroke);
-            HoverBrush = (Brush)(new BrushConverter()).ConvertFrom(Logger.GetColor(Const.Pagelogofill));
+            HoverBrush = (Brush)(new BrushConverter()).ConvertFrom(Logger.GetColor(Const.Pagelogofill).ToString());
             greenb3 = (Brush)(new BrushConverter()).ConvertFrom(Const.path34377Stroke);
 
             this.Effect = shadowEffect;
