@@ -28,11 +28,20 @@ namespace App
         public static readonly string label_addplayer_radio = null;
         public static readonly string radio_add_paly = null;
 
-        // SqliteHelper.QueryScalar(table, where, column) counting the songs of one list. The table
-        // and its list-id column are hidden strings of the playlist code, so they stay null.
-        public static readonly string music_mylist_default = null;
-        public static readonly string music_mylist_music_id = null;
-        public const string music_mylist_count = "count(*)";
+        // SqliteHelper.QueryScalar(table, where, column) counting the songs of one list: the
+        // same table, list clause and count column as MainWindow's playlist counts (LoadResults).
+        public static string music_mylist_default
+        {
+            get { return EmbeddedStrings.ReadEmbeddedString(2680); }
+        }
+        public static string music_mylist_music_id
+        {
+            get { return EmbeddedStrings.ReadEmbeddedString(2709); }
+        }
+        public static string music_mylist_count
+        {
+            get { return EmbeddedStrings.ReadEmbeddedString(2736); }
+        }
 
         // The open-file filter: "音乐文件(.mp3,.wma)|*.mp3;*.wma" from the list ".mp3,.wma".
         public const string file_dialog_music = "音乐文件(";
