@@ -278,7 +278,7 @@ namespace App {
         }
         
         /// <summary>
-        /// Returns true unless the computed hash matches. In that case the registration check
+        /// Returns true when the computed hash matches. Otherwise the registration check
         /// decides.
         /// </summary>
         public bool NeedsUpdate() {
