@@ -53,7 +53,7 @@ namespace App
 		{
 			Encoding encoding = Encoding.Default;
 			// Empty input passes the UTF-8 test, but other non-UTF-8 input needs at least three
-			// bytes.
+			// bytes, and four when it starts with FF FE.
 			if (IsUTF8NoBOM(bom) || (bom[0] == 0xEF && bom[1] == 0xBB && bom[2] == 0xBF))
 			{
 				encoding = Encoding.UTF8;
