@@ -9,9 +9,9 @@ using Transitionals.Transitions;
 namespace App
 {
     /// <summary>
-    /// The animations the views start. Each runs as one Storyboard and holds its end value. The
-    /// scale animations share one implementation and differ only in the completion event they
-    /// raise.
+    /// The animations the views start. Each runs as one Storyboard and holds its end value (but
+    /// the scale of a window, see Scale). The scale animations share one implementation and
+    /// differ only in the completion event they raise.
     /// </summary>
     public class Animator
     {
@@ -150,6 +150,18 @@ namespace App
 
         private static void Scale(FrameworkElement element, FrameworkElement host, int duration, Point origin, double from, double to, Action done)
         {
+            // A Window takes no transform but the identity, so its root content is scaled. That
+            // scale rests at 1 and the animation lets go of it when it ends: every scale of a
+            // window ends at full size, as the callers that then reset the window's transform
+            // expect (after the close animation the program has already ended).
+            FillBehavior fill = FillBehavior.HoldEnd;
+            Window window = element as Window;
+            if (window != null)
+            {
+                element = (FrameworkElement)window.Content;
+                element.RenderTransform = new ScaleTransform();
+                fill = FillBehavior.Stop;
+            }
             // A shared or frozen transform cannot be animated, so the element gets its own.
             ScaleTransform scale = element.RenderTransform as ScaleTransform;
             if (scale == null || scale.IsFrozen)
@@ -157,9 +169,11 @@ namespace App
                 element.RenderTransform = new ScaleTransform(from, from);
             }
             element.RenderTransformOrigin = origin;
-            Run(host, done,
-                Part(element, new PropertyPath("(0).(1)", UIElement.RenderTransformProperty, ScaleTransform.ScaleXProperty), from, to, duration, 0),
-                Part(element, new PropertyPath("(0).(1)", UIElement.RenderTransformProperty, ScaleTransform.ScaleYProperty), from, to, duration, 0));
+            DoubleAnimation scaleX = Part(element, new PropertyPath("(0).(1)", UIElement.RenderTransformProperty, ScaleTransform.ScaleXProperty), from, to, duration, 0);
+            DoubleAnimation scaleY = Part(element, new PropertyPath("(0).(1)", UIElement.RenderTransformProperty, ScaleTransform.ScaleYProperty), from, to, duration, 0);
+            scaleX.FillBehavior = fill;
+            scaleY.FillBehavior = fill;
+            Run(host, done, scaleX, scaleY);
         }
 
         private static DoubleAnimation Part(DependencyObject target, PropertyPath path, double from, double to, double duration, int delay)
