@@ -345,7 +345,6 @@ namespace App
     public static class Holder112
     {
         public static void Invoke(UIElement element, MouseEventHandler handler) => element.MouseLeave += handler;
-        public static void Call(UIElement element, MouseEventHandler handler) => Invoke(element, handler);
     }
 
     // directory.GetFiles()

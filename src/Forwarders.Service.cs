@@ -509,14 +509,9 @@ namespace App
 
     public static class SingletonHolder051
     {
-        public static void Call(UIElement element, MouseButtonEventHandler handler)
-        {
-            element.MouseLeftButtonDown += handler;
-        }
-
         public static void InvokeInstance(UIElement element, MouseButtonEventHandler handler)
         {
-            Call(element, handler);
+            element.MouseLeftButtonDown += handler;
         }
     }
 

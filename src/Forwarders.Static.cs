@@ -146,8 +146,7 @@ namespace App
 
     public static class StaticHolder139
     {
-        public static void Call(UIElement element, MouseEventHandler handler) { element.MouseEnter += handler; }
-        public static void Invoke(UIElement element, MouseEventHandler handler) { Call(element, handler); }
+        public static void Invoke(UIElement element, MouseEventHandler handler) { element.MouseEnter += handler; }
     }
 
     public static class StaticHolder140

@@ -74,7 +74,6 @@ namespace Un4seen.Bass
         private static int lastHandle;
         private static readonly Dictionary<int, Channel> channels = new Dictionary<int, Channel>();
         private static readonly Dictionary<int, int> effectOwners = new Dictionary<int, int>();
-        private static readonly HashSet<int> plugins = new HashSet<int>();
         private static readonly Dictionary<BASSConfig, int> config = new Dictionary<BASSConfig, int>();
 
         private enum State { Stopped, Playing, Paused }
@@ -182,27 +181,14 @@ namespace Un4seen.Bass
             return true;
         }
 
-        /// <summary>Registers a plugin file; 0 when the file is not there.</summary>
+        /// <summary>A new handle for a plugin file; 0 when the file is not there.</summary>
         public static int BASS_PluginLoad(string file)
         {
             if (!File.Exists(file))
             {
                 return 0;
             }
-            int handle = NextHandle();
-            plugins.Add(handle);
-            return handle;
-        }
-
-        /// <summary>Frees one plugin, or all of them for handle 0.</summary>
-        public static bool BASS_PluginFree(int handle)
-        {
-            if (handle == 0)
-            {
-                plugins.Clear();
-                return true;
-            }
-            return plugins.Remove(handle);
+            return NextHandle();
         }
 
         public static int BASS_StreamCreateFile(string file, long offset, long length, BASSFlag flags)
