@@ -201,7 +201,7 @@ namespace App
 
     public static class InstanceHolder39
     {
-        public static string Invoke(PageElement element) { return element.ItemKey; }
+        public static string Invoke(PageElement element) { return element.ToString(); }
     }
 
     public static class InstanceHolder042
@@ -307,7 +307,7 @@ namespace App
         public static void Invoke(MainWindow window, object sender, MouseButtonEventArgs e) { window.Image_MouseLeftButtonDown_3(sender, e); }
     }
 
-    // The bar's key (its track number on a CD); InstanceHolder39 reads it back.
+    // The bar's key (its track number on a CD).
     public static class InstanceHolder139
     {
         public static void Invoke(PageElement element, string key) { element.ItemKey = key; }
