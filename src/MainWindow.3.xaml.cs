@@ -125,8 +125,8 @@ namespace App
                 for (int i = 0; i < EntryPanel.Children.Count; i++)
                 {
                     PlaylistView feed = EntryPanel.Children[i] as PlaylistView;
-                    int key = feed.GetHashCode();
-                    // Targets are matched by the decimal string of their hash code. If none
+                    int key = feed.PlaylistId;
+                    // Targets are matched by the decimal string of their playlist id. If none
                     // matches, tfeed stays null and is passed on as null.
                     if (string.Equals(key.ToString(), selectedName))
                     {
