@@ -103,7 +103,7 @@ namespace App
                         RefreshRow(feed);
                         try
                         {
-                            FileSystem.DeleteDirectory(pid, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);
+                            FileSystem.DeleteFile(pid, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);
                         }
                         catch { }
                     }
