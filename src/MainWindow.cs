@@ -263,6 +263,13 @@ namespace App
         }
         if (index == -1)
         {
+          // The add-files panel's ten-song limit: while NeedsUpdate is false a full list takes
+          // no more songs, and the panel's warning is shown.
+          if (!errorLog.NeedsUpdate() && Convert.ToInt32(SqliteHelper.QueryScalar(Const.music_mylist_default, Const.music_mylist_music_id + pageItems.PlaylistId, Const.music_mylist_count)) >= 10)
+          {
+            errorLog.ShowInfo(Const.warnMaxsize);
+            return;
+          }
           index = rows.Count;
           errorLog.InsertIntoMyList(path, index + 1, pageItems.PlaylistId.ToString());
           System.Collections.ArrayList files = new System.Collections.ArrayList();
