@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SQLite;
 using System.Windows;
 
 namespace App
@@ -102,9 +103,14 @@ namespace App
                 GenreLabel.Visibility = Visibility.Collapsed;
                 try
                 {
-                    // The same row the list reloads after this window closes.
-                    string sql = string.Concat(EmbeddedStrings.ReadEmbeddedString(3475), SqliteHelper.EscapeQuotes(PathLabel.Text), EmbeddedStrings.ReadEmbeddedString(1238));
-                    DataTable table = SqliteHelper.QueryDataSet(sql).Tables[0];
+                    // The same row the list reloads after this window closes; the path is bound
+                    // as a parameter.
+                    DataTable table = new DataTable();
+                    using (SQLiteDataAdapter adapter = new SQLiteDataAdapter("select * from " + EmbeddedStrings.ReadEmbeddedString(2680) + " where " + EmbeddedStrings.ReadEmbeddedString(2466) + "=@path", SqliteHelper.GetConnection()))
+                    {
+                        adapter.SelectCommand.Parameters.AddWithValue("path", PathLabel.Text);
+                        adapter.Fill(table);
+                    }
                     if (table.Rows.Count > 0)
                     {
                         FileNameText.Text = table.Rows[0][EmbeddedStrings.ReadEmbeddedString(2381)].ToString();
@@ -124,9 +130,10 @@ namespace App
             try
             {
                 Dictionary<string, object> values = new Dictionary<string, object>();
-                values.Add(EmbeddedStrings.ReadEmbeddedString(2381), FileNameText.Text);
-                values.Add(EmbeddedStrings.ReadEmbeddedString(2405), TitleText.Text);
-                SqliteHelper.Update(EmbeddedStrings.ReadEmbeddedString(2680), values, string.Concat(EmbeddedStrings.ReadEmbeddedString(3448), SqliteHelper.EscapeQuotes(PathLabel.Text), EmbeddedStrings.ReadEmbeddedString(1238)));
+                values.Add("title", FileNameText.Text);
+                values.Add("artist", TitleText.Text);
+                values.Add("path", PathLabel.Text);
+                SqliteHelper.ExecuteNonQuery("update " + EmbeddedStrings.ReadEmbeddedString(2680) + " set " + EmbeddedStrings.ReadEmbeddedString(2381) + "=@title," + EmbeddedStrings.ReadEmbeddedString(2405) + "=@artist where " + EmbeddedStrings.ReadEmbeddedString(2466) + "=@path", values);
                 if (!IsCurrentTarget)
                 {
                     using (TagLib.File file = TagLib.File.Create(PathLabel.Text))
