@@ -20,6 +20,8 @@ namespace App
         public PageItem()
         {
             BodyText.MouseLeftButtonDown += BodyText_MouseLeftButtonDown;
+            ShareImage.MouseLeftButtonDown += ShareImage_MouseLeftButtonDown;
+            CommentImage.MouseLeftButtonDown += CommentImage_MouseLeftButtonDown;
         }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
@@ -52,6 +54,19 @@ namespace App
             {
                 handler(this, BodyText);
             }
+        }
+
+        // Share and comment are handled here too, so the click does not also select the row.
+        private void ShareImage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            e.Handled = true;
+            RaiseCommand(EmbeddedStrings.ReadEmbeddedString(3209));
+        }
+
+        private void CommentImage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            e.Handled = true;
+            RaiseCommand(EmbeddedStrings.ReadEmbeddedString(3220));
         }
 
         private void RaiseCommand(string command)
