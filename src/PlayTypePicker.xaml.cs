@@ -80,6 +80,16 @@ namespace App {
             this.activeBrush = ServiceHolder042.Invoke(StaticHolder98.Invoke());
             
             EffectSetter.Invoke(this, this.shadowEffect);
+            // Each item is named after the mode ApplyOrderFilter reads from the clicked panel's
+            // Name, and shows the icon it sets for that mode.
+            this.firstItemPanel.Name = EmbeddedStrings.ReadEmbeddedString(1637);
+            this.secondItemPanel.Name = EmbeddedStrings.ReadEmbeddedString(1279);
+            this.thirdItemPanel.Name = EmbeddedStrings.ReadEmbeddedString(2087);
+            this.fourthItemPanel.Name = EmbeddedStrings.ReadEmbeddedString(2078);
+            this.firstItemIcon.Source = this.Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(4890));
+            this.secondItemIcon.Source = this.Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(4919));
+            this.thirdItemIcon.Source = this.Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(4948));
+            this.fourthItemIcon.Source = this.Logger.LoadImage(EmbeddedStrings.ReadEmbeddedString(4977));
         }
         
         public void Show() {
