@@ -144,6 +144,12 @@ namespace App
             this.HoverBrush = ServiceHolder026.Invoke(this.Logger.ConvertColor(EmbeddedStrings.ReadEmbeddedString(141)));
             this.accentBrush = ServiceHolder042.Invoke(StaticHolder98.Invoke());
             this.Effect = this.dropShadow;
+            // Named after the commands HandleCommand2 compares the clicked option's Name with:
+            // move, remove, edit and delete the file.
+            this.secondOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3423);
+            this.thirdOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3432);
+            this.fourthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3439);
+            this.fifthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3565);
         }
 
         private void ResetHover()
