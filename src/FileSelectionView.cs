@@ -66,6 +66,17 @@ namespace App
             HoverBrush = (Brush)(new BrushConverter()).ConvertFrom(Logger.GetColor(Const.Pagelogofill).ToString());
             greenb3 = (Brush)(new BrushConverter()).ConvertFrom(Const.path34377Stroke);
 
+            // The tags sp_MouseLeftButtonDown splits on '_': part 1 the type, part 2 the option
+            // (0 files, 1 one folder, 2 a folder tree, 3 a typed entry). A background and a height
+            // let the empty panels take the click.
+            StackPanel[] options = { optionPanel3, optionPanel4, optionPanel5, optionPanel6 };
+            for (int i = 0; i < options.Length; i++)
+            {
+                options[i].Tag = string.Join("_", options[i].Name, Const.label_addmylist_radio, i);
+                options[i].Background = NormalBrush;
+                options[i].MinHeight = 30;
+            }
+
             this.Effect = shadowEffect;
         }
 
