@@ -38,9 +38,11 @@ namespace App
             Visibility = Visibility.Hidden;
         }
 
-        private void Item_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void Item_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // The menu is closed first, because the command may open a modal dialog.
+            // Taken on the press: the window's PreviewMouseLeftButtonDown starts hiding the menu
+            // then, so the release would land on another item or none. The menu is closed first,
+            // because the command may open a modal dialog.
             Hide();
             CommandRequestedHandler handler = CommandRequested;
             if (handler != null)
