@@ -150,6 +150,12 @@ namespace App
             this.thirdOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3432);
             this.fourthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3439);
             this.fifthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3565);
+            // The background sp_MouseLeave gives back, so the options take the mouse before the
+            // first hover too.
+            this.secondOptionPanel.Background = SingletonHolder113.Invoke();
+            this.thirdOptionPanel.Background = SingletonHolder113.Invoke();
+            this.fourthOptionPanel.Background = SingletonHolder113.Invoke();
+            this.fifthOptionPanel.Background = SingletonHolder113.Invoke();
         }
 
         private void ResetHover()
