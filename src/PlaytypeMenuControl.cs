@@ -144,6 +144,18 @@ namespace App
             this.HoverBrush = ServiceHolder026.Invoke(this.Logger.ConvertColor(EmbeddedStrings.ReadEmbeddedString(141)));
             this.accentBrush = ServiceHolder042.Invoke(StaticHolder98.Invoke());
             this.Effect = this.dropShadow;
+            // Named after the commands HandleCommand2 compares the clicked option's Name with:
+            // move, remove, edit and delete the file.
+            this.secondOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3423);
+            this.thirdOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3432);
+            this.fourthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3439);
+            this.fifthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3565);
+            // The background sp_MouseLeave gives back, so the options take the mouse before the
+            // first hover too.
+            this.secondOptionPanel.Background = SingletonHolder113.Invoke();
+            this.thirdOptionPanel.Background = SingletonHolder113.Invoke();
+            this.fourthOptionPanel.Background = SingletonHolder113.Invoke();
+            this.fifthOptionPanel.Background = SingletonHolder113.Invoke();
         }
 
         private void ResetHover()
