@@ -67,12 +67,14 @@ namespace App
             greenb3 = (Brush)(new BrushConverter()).ConvertFrom(Const.path34377Stroke);
 
             // The tags sp_MouseLeftButtonDown splits on '_': part 1 the type, part 2 the option
-            // (0 files, 1 one folder, 2 a folder tree, 3 a typed entry). A background and a height
-            // let the empty panels take the click.
-            StackPanel[] options = { optionPanel3, optionPanel4, optionPanel5, optionPanel6 };
+            // (0 files, 1 one folder, 2 a folder tree, 3 a typed entry). Options 7 to 9 carry
+            // ProcessCommand's rename, delete and clear commands as their type. A background and
+            // a height let the empty panels take the click.
+            StackPanel[] options = { optionPanel3, optionPanel4, optionPanel5, optionPanel6, optionPanel7, optionPanel8, optionPanel9 };
+            string[] commands = { EmbeddedStrings.ReadEmbeddedString(2906), EmbeddedStrings.ReadEmbeddedString(2959), EmbeddedStrings.ReadEmbeddedString(3162) };
             for (int i = 0; i < options.Length; i++)
             {
-                options[i].Tag = string.Join("_", options[i].Name, Const.label_addmylist_radio, i);
+                options[i].Tag = i < 4 ? string.Join("_", options[i].Name, Const.label_addmylist_radio, i) : options[i].Name + "_" + commands[i - 4];
                 options[i].Background = NormalBrush;
                 options[i].MinHeight = 30;
             }
@@ -111,7 +113,8 @@ namespace App
 
             string[] spids = spid.Split('_');
 
-            string type = Const.label_add_radio;
+            // Part 1 is the type unless it names one of Const's types below.
+            string type = spids[1];
 
             // Part 2 of the tag must parse as an integer. 0 picks files, 1 picks one folder, 2
             // picks a folder tree and 3 picks a typed entry. A tag with fewer than two parts
