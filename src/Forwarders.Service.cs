@@ -231,7 +231,7 @@ namespace App
     {
         public static void Invoke(MainWindow window, object sender, MouseButtonEventArgs args)
         {
-            window.Image_MouseLeftButtonDown(sender, args);
+            window.Image_MouseLeftButtonDown_1(sender, args);
         }
     }
 

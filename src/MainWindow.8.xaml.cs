@@ -57,7 +57,7 @@ namespace App
             keyframes.Add(EmbeddedStrings.ReadEmbeddedString(4788), AppSettings.Keyframe10);
         }
 
-        internal void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void Image_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             try
             {

@@ -262,6 +262,13 @@ namespace App
                 closeMax1_MouseLeftButtonDown(sender, e);
                 e.Handled = true;
             }
+            // In card mode a double click on the card itself, not on an item, brings the full
+            // window back.
+            if (isAnimating && e.OriginalSource == card.ItemsCanvas)
+            {
+                Image_MouseLeftButtonDown(sender, e);
+                e.Handled = true;
+            }
         }
 
 
