@@ -145,11 +145,11 @@ namespace App
             this.accentBrush = ServiceHolder042.Invoke(StaticHolder98.Invoke());
             this.Effect = this.dropShadow;
             // Named after the commands HandleCommand2 compares the clicked option's Name with:
-            // move, remove, edit and delete the file.
+            // move, remove, delete the file and edit. HandleAction hides the fourth on the playing row.
             this.secondOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3423);
             this.thirdOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3432);
-            this.fourthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3439);
-            this.fifthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3565);
+            this.fourthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3565);
+            this.fifthOptionPanel.Name = EmbeddedStrings.ReadEmbeddedString(3439);
             // The background sp_MouseLeave gives back, so the options take the mouse before the
             // first hover too.
             this.secondOptionPanel.Background = SingletonHolder113.Invoke();

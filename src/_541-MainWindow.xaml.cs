@@ -150,7 +150,8 @@ namespace App
                     }
                     tip = new PlaytypeMenuControl();
                     // The fourth option is hidden for the row named by activeTargetName.
-                    if (element.Name == activeTargetName)
+                    // That is the playing file's path, and the option deletes the file.
+                    if (Convert.ToString(element) == activeTargetName)
                     {
                         tip.fourthOptionPanel.Visibility = Visibility.Collapsed;
                     }
