@@ -48,9 +48,10 @@ namespace App
                 else { otherProcess = prcs[0]; }
                 checker.ActivateWindow(otherProcess.MainWindowHandle);
 
-                if (e.Args.Length > 1)  //e.Args每項都是一個指令
+                // A single argument is forwarded under the test the start code below opens it by.
+                if (e.Args.Length > 1 || (e.Args.Length == 1 && e.Args[0].ToString().Contains(EmbeddedStrings.ReadEmbeddedString(1087))))  //e.Args每項都是一個指令
                 {
-                    String data = e.Args[1].ToString();
+                    String data = e.Args[e.Args.Length > 1 ? 1 : 0].ToString();
                     IntPtr ptrOtherWindow = otherProcess.MainWindowHandle; // 這是目標Process界面的句柄
                     if (ptrOtherWindow != IntPtr.Zero)
                     {
