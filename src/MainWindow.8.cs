@@ -271,7 +271,7 @@ namespace App
                             SqliteHelper.EscapeQuotes(
                                 InstanceHolder39.Invoke(item)), 
                             EmbeddedStrings.ReadEmbeddedString(1238)));
-                this.dataSet.Tables[this.tableName].Rows[musicIndex][
+                this.dataSet.Tables[this.columnName].Rows[musicIndex][
                         EmbeddedStrings.ReadEmbeddedString(2427)] = (object)(rating);
                 this.animator.ScaleIn(this.Tooltip, this, 200, this.gradientOrigin, 1d, 0d);
                 // The row text is set only after both stores hold the new rating.
