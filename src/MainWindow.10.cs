@@ -199,6 +199,7 @@ namespace App
 
                         PageElement element = thumbnailPanel.Children[slot] as PageElement;
 
+                        element.Visibility = Visibility.Visible;
                         element.BackgroundImage.Source = null;
                         element.HoverBorder.Source = null;
 
@@ -226,12 +227,13 @@ namespace App
                         slot++;
                     }
 
-                    // In this branch, children from index first + visible onward are removed, so
-                    // the panel shrinks.
-                    int next = first + visible;
+                    // Leftover slots are collapsed here too, so a later page with more rows can
+                    // reuse them.
+                    int next = slot;
                     while (next < thumbnailPanel.Children.Count)
                     {
-                        thumbnailPanel.Children.RemoveAt(next);
+                        thumbnailPanel.Children[next].Visibility = Visibility.Collapsed;
+                        next++;
                     }
 
                     if (fallbackIndex >= baseIndex && fallbackIndex < lastIndex)
