@@ -189,7 +189,7 @@ namespace App
                 }
                 ChartCanvas.Height = dataSet.Tables[columnName].Rows.Count * itemHeight;
                 // The canvas is kept at least as tall as the scroller's viewport.
-                if (ChartCanvas.ActualHeight < ChartScroller.ActualHeight)
+                if (ChartCanvas.Height < ChartScroller.ActualHeight)
                 {
                     ChartCanvas.Height = ChartScroller.ActualHeight;
                 }

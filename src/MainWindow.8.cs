@@ -83,7 +83,7 @@ namespace App
                 // of 20 gives 1000.
                 this.ChartCanvas.Height = 
                         (this.dataSet.Tables[this.columnName].Rows.Count * this.itemHeight);
-                if ((Holder1072.Invoke(this.ChartCanvas) < 
+                if ((this.ChartCanvas.Height < 
                         Holder1072.Invoke(this.ChartScroller)))
                 {
                     this.ChartCanvas.Height = 
