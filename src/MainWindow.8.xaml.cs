@@ -124,9 +124,9 @@ namespace App
                 card.ItemsCanvas.MouseLeftButtonDown += cavmain_MouseLeftButtonDown;
                 // This centers the new size on the old one, e.g. 600 wide shrinking to 180 moves
                 // Left right by 210.
-                Left = initialLeft + (initialWidth - ActualWidth) / 2;
+                Left = initialLeft + (initialWidth - Width) / 2;
                 // The card ends up a further 80 above the vertical center.
-                Top = initialTop + (initialHeight - ActualHeight) / 2 - 80;
+                Top = initialTop + (initialHeight - Height) / 2 - 80;
                 card.ButtonClick -= Connect;
                 card.ButtonClick += Connect;
                 Plot.Children.Add(card);
