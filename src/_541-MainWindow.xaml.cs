@@ -54,6 +54,7 @@ namespace App
                     if (!AppSettings.IsLoggedIn)
                     {
                         MessageBox.Show(EmbeddedStrings.ReadEmbeddedString(3299));
+                        return;
                     }
                     string title = string.Concat(EmbeddedStrings.ReadEmbeddedString(3312), element.HeaderLabel.Text);
                     // An empty header gives an empty title, not the prefix on its own.
@@ -93,6 +94,7 @@ namespace App
                     if (!AppSettings.IsLoggedIn)
                     {
                         MessageBox.Show(EmbeddedStrings.ReadEmbeddedString(3299));
+                        return;
                     }
                     Process commentProcess = new Process();
                     commentProcess.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
