@@ -42,16 +42,24 @@ namespace App
         private void ProcessRows()
         {
             DbTransaction transaction = SqliteHelper.Connection.BeginTransaction();
-            int num = 0;
-            while (num < this.dataSet.Tables[this.tableName].Rows.Count)
+            try
             {
-                DataRow dataRowToPopulate = this.dataSet.Tables[this.tableName].Rows[num];
-                // The zero-based index is stored 1-based. The first row gets 1 and the fourth gets
-                // 4.
-                SqliteHelper.Update(EmbeddedStrings.ReadEmbeddedString(2680), EmbeddedStrings.ReadEmbeddedString(5350) + (num + 1), EmbeddedStrings.ReadEmbeddedString(3667) + dataRowToPopulate[EmbeddedStrings.ReadEmbeddedString(1271)].ToString());
-                num++;
+                int num = 0;
+                while (num < this.dataSet.Tables[this.tableName].Rows.Count)
+                {
+                    DataRow dataRowToPopulate = this.dataSet.Tables[this.tableName].Rows[num];
+                    // The zero-based index is stored 1-based. The first row gets 1 and the fourth gets
+                    // 4.
+                    SqliteHelper.Update(EmbeddedStrings.ReadEmbeddedString(2680), EmbeddedStrings.ReadEmbeddedString(5350) + (num + 1), EmbeddedStrings.ReadEmbeddedString(3667) + dataRowToPopulate[EmbeddedStrings.ReadEmbeddedString(1271)].ToString());
+                    num++;
+                }
+                transaction.Commit();
             }
-            transaction.Commit();
+            finally
+            {
+                // A row that throws leaves the transaction uncommitted; disposing it rolls it back.
+                transaction.Dispose();
+            }
         }
 
         private static void InitializeLogging()
