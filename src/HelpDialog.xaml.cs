@@ -29,6 +29,7 @@ namespace App
             process.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
             process.StartInfo.Arguments = AppSettings.WebUrl;
             process.Start();
+            process.Dispose();
         }
     }
 }

@@ -484,6 +484,7 @@ namespace App
             // caught here.
             process.StartInfo.Arguments = AppSettings.WebUrl;
             process.Start();
+            process.Dispose();
         }
 
         /// <summary>
@@ -498,6 +499,7 @@ namespace App
                 process.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
                 process.StartInfo.Arguments = BottomText.Text;
                 process.Start();
+                process.Dispose();
             }
             catch (Exception m)
             {
