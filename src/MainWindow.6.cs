@@ -158,7 +158,11 @@ namespace App
                 }
                 System.Drawing.Bitmap bitmap = null;
                 bitmap = visualizer.CreateSpectrumLinePeak(streamHandle, (int)Icon.ActualWidth, (int)Icon.ActualHeight, ColorHolder.Get(), ColorHolder.Get(), InstanceHolder6.Get(), StaticHolder153.Get(), 5, 5, 5, 10, false, false, false);
-                Icon.Source = errorLog.ToImageSource(bitmap);
+                // ToImageSource copies the pixels, so the drawing bitmap is released right after.
+                using (bitmap)
+                {
+                    Icon.Source = errorLog.ToImageSource(bitmap);
+                }
                 PageElement element = null;
                 // The current track is drawn on its thumbnail only when it lies on the visible
                 // page. currentIndex - baseIndex is its child slot, for example track index 7 with
@@ -168,7 +172,10 @@ namespace App
                     element = thumbnailPanel.Children[currentIndex - baseIndex] as PageElement;
                     System.Drawing.Bitmap elementBitmap = null;
                     elementBitmap = visualizer.CreateSpectrumLine(streamHandle, (int)element.Icon.ActualWidth, (int)element.Icon.ActualHeight, ServiceHolder125.Get(), ColorHolder.Get(), StaticHolder153.Get(), 5, 5, false, false, true);
-                    element.Icon.Source = errorLog.ToImageSource(elementBitmap);
+                    using (elementBitmap)
+                    {
+                        element.Icon.Source = errorLog.ToImageSource(elementBitmap);
+                    }
                     visualizer.DetectFrequency(streamHandle, 10, 100, true);
                     PageElement currentElement = thumbnailPanel.Children[currentIndex - baseIndex] as PageElement;
                     currentElement.BackgroundImage.Source = StaticHolder47.Get();
