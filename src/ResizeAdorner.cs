@@ -121,7 +121,7 @@ namespace App
                 case 4:
 
                     width = size;
-                    height = Holder1072.Invoke(window);
+                    height = ((Holder1072.Invoke(window) - (size * 2)));
                     cursor = InstanceHolder107.Call();
                     left = (StaticHolder121.Invoke(window) - size);
                     top = size;
@@ -139,7 +139,7 @@ namespace App
                 case 6:
 
                     width = (StaticHolder121.Invoke(window) - (size * 2));
-                    height = Holder1072.Invoke(window);
+                    height = size;
                     cursor = SizeNsCursor.Call();
                     left = size;
                     top = (Holder1072.Invoke(window) - size);
