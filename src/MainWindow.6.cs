@@ -64,6 +64,13 @@ namespace App
                 return;
             }
             BASSActive active = Bass.BASS_ChannelIsActive(streamHandle);
+            // A tick that was already waiting when the user paused finds the channel paused; it
+            // stops the timer again rather than advancing.
+            if (active == BASSActive.BASS_ACTIVE_PAUSED)
+            {
+                autoAdvanceTimer.Stop();
+                return;
+            }
             // Any other state, such as a stream that has ended, stops polling and advances.
             if (active != BASSActive.BASS_ACTIVE_PLAYING && active != BASSActive.BASS_ACTIVE_STALLED)
             {
