@@ -42,11 +42,10 @@ namespace App
                         currentIndex--;
                         MoveToNextPage();
                     }
-
                     // Rows after the removed one have shifted up by one, so the current index
-                    // moves with its track. This check sees currentIndex after any change made by
+                    // moves with its track, unless a row of the new list was just chosen by
                     // the branch above.
-                    if (element.TabIndex < currentIndex)
+                    else if (element.TabIndex < currentIndex)
                     {
                         currentIndex--;
                     }
