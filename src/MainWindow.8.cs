@@ -53,12 +53,12 @@ namespace App
                                     EmbeddedStrings.ReadEmbeddedString(2128), 
                                     tableSuffix)].NewRow();
                     // The last argument is read again on every pass, and the table grows by one
-                    // after each Add. With 10 existing and 3 source rows, the values passed are
-                    // 13, 14 and 15.
+                    // after each Add, so the rows added so far are taken off. With 10 existing and
+                    // 3 source rows, every row gets 13.
                     this.CopyPageRow(sourceRow, newRow, rowNumber, 
                             (this.dataSet.Tables[string.Concat(
                                             EmbeddedStrings.ReadEmbeddedString(2128), 
-                                            tableSuffix)].Rows.Count + sourceTable.Rows.Count));
+                                            tableSuffix)].Rows.Count + sourceTable.Rows.Count - rowIndex));
                     this.dataSet.Tables[string.Concat(
                                         EmbeddedStrings.ReadEmbeddedString(2128), 
                                         tableSuffix)].Rows.Add(newRow);
