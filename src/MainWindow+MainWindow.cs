@@ -92,9 +92,9 @@ namespace App
                 {
                   dataStore.Visibility = Visibility.Visible;
                   // The popup overlaps the clicked canvas's right edge by 10 and is shifted
-                  // vertically by half the height difference, less 20.
+                  // up by half the height difference, so it is centred on it, and a further 20.
                   Canvas.SetLeft(dataStore, Canvas.GetLeft(canvas) + canvas.ActualWidth - 10d);
-                  Canvas.SetTop(dataStore, Canvas.GetTop(canvas) + (dataStore.ActualHeight - canvas.ActualHeight) / 2d - 20d);
+                  Canvas.SetTop(dataStore, Canvas.GetTop(canvas) - (dataStore.ActualHeight - canvas.ActualHeight) / 2d - 20d);
                   card.AutoPlay = true;
                   if (!AppSettings.DisableAnimations)
                   {
