@@ -172,10 +172,7 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
         Canvas.SetTop(img, 0);
         can.Children.Add(img);
         can.MouseLeftButtonDown += new MouseButtonEventHandler(cavitem_MouseLeftButtonDown);
-        can.MouseLeftButtonDown += new MouseButtonEventHandler(cavitem_MouseLeftButtonDown);
         can.MouseEnter += new MouseEventHandler(cavitem_MouseEnter);
-        can.MouseEnter += new MouseEventHandler(cavitem_MouseEnter);
-        can.MouseLeave += new MouseEventHandler(cavitem_MouseLeave);
         can.MouseLeave += new MouseEventHandler(cavitem_MouseLeave);
         ItemsCanvas.Children.Add(can);
         Panel.SetZIndex(can, 10);
