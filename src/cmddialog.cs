@@ -86,7 +86,7 @@ namespace App
             selfa_SelectionChanged(null, null);
             // Runs after the selection handler, so this decides the reset button's final
             // visibility.
-            if (isUseeq.IsChecked== true)
+            if (isUseeq.IsChecked== true && selfa.SelectedIndex > selfa.Items.Count - 4)
             {
                 ABtn.Visibility = Visibility.Visible;
             }
@@ -215,9 +215,6 @@ namespace App
 
             bool isuseeq = Convert.ToBoolean(SqliteHelper.QueryScalar(EmbeddedStrings.ReadEmbeddedString(16495), EmbeddedStrings.ReadEmbeddedString(1241), EmbeddedStrings.ReadEmbeddedString(1949)));
 
-                isuseeq = false;
-            
-            
             int iv = 0;
             while (iv < tsp.Children.Count)
             {
