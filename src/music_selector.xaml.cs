@@ -18,7 +18,7 @@ namespace App {
         public static extern int GetDriveTypeA(string lpRootPathName);
 
         [System.Runtime.InteropServices.DllImportAttribute("kernel32.dll")]
-        public static extern int GetVolumeInformationA(string lpRootPathName, System.Text.StringBuilder lpVolumeNameBuffer, int nVolumeNameSize, int lpVolumeSerialNumber, int lpMaximumComponentLength, int lpFileSystemFlags, string lpFileSystemNameBuffer, int nFileSystemNameSize);
+        public static extern int GetVolumeInformationA(string lpRootPathName, System.Text.StringBuilder lpVolumeNameBuffer, int nVolumeNameSize, int lpVolumeSerialNumber, int lpMaximumComponentLength, int lpFileSystemFlags, System.Text.StringBuilder lpFileSystemNameBuffer, int nFileSystemNameSize);
         
         ActivationChecker utils = new ActivationChecker();
         
@@ -41,7 +41,7 @@ namespace App {
             System.Text.StringBuilder lpVolumeNameBuffer = Holder0982.InvokeStatic(256);
             int lpVolumeSerialNumber = 0;
             int lpMaximumComponentLength = 0;
-            string lpFileSystemNameBuffer = "";
+            System.Text.StringBuilder lpFileSystemNameBuffer = Holder0982.InvokeStatic(256);
             int nFileSystemNameSize = 0;
             int nBufferLength;
             string[] drives = Holder0852.InvokeStatic();
