@@ -48,6 +48,7 @@ namespace App {
             ServiceHolder083.InvokeInstance(DriveList.Items);
             for (int i = 0; (i < drives.Length); i++) {
                 if ((GetDriveTypeA(drives[i]) == 5)) {
+                    lpVolumeNameBuffer.Length = 0;
                     nBufferLength = GetVolumeInformationA(drives[i].ToString(), lpVolumeNameBuffer, 256, lpVolumeSerialNumber, lpMaximumComponentLength, nFileSystemNameSize, lpFileSystemNameBuffer, 256);
                     string free = "";
                     if ((nBufferLength == 0)) {
