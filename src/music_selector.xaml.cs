@@ -63,6 +63,9 @@ namespace App {
         }
         private void listBox1_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             System.Windows.Controls.ListBoxItem l = (Holder111.InvokeInstance(DriveList) as System.Windows.Controls.ListBoxItem);
+            if ((l == null)) {
+                return;
+            }
             if ((InstanceHolder068.InvokeStatic(Holder0622.InvokeInstance(ServiceHolder015.InvokeInstance(l)), EmbeddedStrings.ReadEmbeddedString(1276)))) {
                 Holder033.InvokeInstance(ConfirmButton, System.Windows.Visibility.Visible);
             }
