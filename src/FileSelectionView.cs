@@ -333,6 +333,7 @@ namespace App
                 // The option grows from 1 to 1.1 about its centre over 200 ms, and leaving
                 // reverses it.
                 animator.FadeIn(sp, this, 200, new Point(0.5, 0.5), 1, 1.1);
+                animator.FadeInCompleted -= showexit;
                 animator.FadeInCompleted += showexit;
             }
         }

@@ -107,6 +107,7 @@ namespace App {
             }
             this.isHoverSuppressed = true;
             this.animator.FadeIn(panel, this, 200, new System.Windows.Point(0.5, 0.5), 1, 1.1);
+            this.animator.FadeInCompleted -= new Animator.AnimationCompletedHandler2(this.OnHoverAnimationCompleted);
             this.animator.FadeInCompleted += new Animator.AnimationCompletedHandler2(this.OnHoverAnimationCompleted);
         }
         

@@ -92,6 +92,7 @@ namespace App
             }
 
             this.isHoverSuppressed = true;
+            this.animator.FadeInCompleted -= new Animator.AnimationCompletedHandler2(this.ResetHover);
             this.animator.FadeInCompleted += new Animator.AnimationCompletedHandler2(this.ResetHover);
             // Grows the option from scale 1 to 1.1 about its centre over 200 ms. MouseLeave plays
             // the reverse, 1.1 to 1.
