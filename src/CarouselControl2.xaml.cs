@@ -66,6 +66,8 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
         {
             SpinnerIndicator.Width = this.ActualWidth * 0.8;
             SpinnerIndicator.Height = this.ActualHeight * 1;
+            // Lays the new size out now, so ActualWidth and ActualHeight below (and in Start) hold it.
+            SpinnerIndicator.UpdateLayout();
             Canvas.SetLeft(SpinnerIndicator, Canvas.GetLeft(PlayImage) - (SpinnerIndicator.ActualWidth - PlayImage.ActualWidth) / 2);
             Canvas.SetTop(SpinnerIndicator, Canvas.GetTop(PlayImage) - (SpinnerIndicator.ActualHeight - PlayImage.ActualHeight) / 2);
             SpinnerIndicator.Start();
@@ -175,6 +177,8 @@ public partial class CarouselControl2 : System.Windows.Controls.UserControl
         can.MouseEnter += new MouseEventHandler(cavitem_MouseEnter);
         can.MouseLeave += new MouseEventHandler(cavitem_MouseLeave);
         ItemsCanvas.Children.Add(can);
+        // Lays the new item out now, so its ActualWidth and ActualHeight below are 26, not 0.
+        can.UpdateLayout();
         Panel.SetZIndex(can, 10);
         double px = this.ActualWidth / 2 - can.ActualWidth / 2;
         double py = this.ActualHeight - can.ActualHeight - 10;
