@@ -213,16 +213,18 @@ namespace App
             {
                 // The file is read fully and closed before decoding, so the bitmap reads from
                 // memory.
-                FileStream fileStream = new FileStream(URI, FileMode.Open);
-                byte[] bytearray = new byte[fileStream.Length];
-                fileStream.Read(bytearray, 0, bytearray.Length);
-                fileStream.Close();
-                MemoryStream ms = new MemoryStream(bytearray);
-                BitmapImage img = new BitmapImage();
-                img.BeginInit();
-                img.StreamSource = ms;
-                img.EndInit();
-                return img;
+                using (FileStream fileStream = new FileStream(URI, FileMode.Open, FileAccess.Read))
+                {
+                    byte[] bytearray = new byte[fileStream.Length];
+                    fileStream.Read(bytearray, 0, bytearray.Length);
+                    fileStream.Close();
+                    MemoryStream ms = new MemoryStream(bytearray);
+                    BitmapImage img = new BitmapImage();
+                    img.BeginInit();
+                    img.StreamSource = ms;
+                    img.EndInit();
+                    return img;
+                }
             }
             catch
             {

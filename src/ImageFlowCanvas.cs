@@ -204,16 +204,18 @@ namespace App
             // handle. Any read or decode failure gives a null source and a blank image.
             try
             {
-                FileStream n = new System.IO.FileStream(l, FileMode.Open);
-                byte[] o = new byte[n.Length];
-                int u = n.Read(o, 0, o.Length);
-                (n).Close();
-                System.IO.MemoryStream p = new System.IO.MemoryStream(o);
-                BitmapImage q = new System.Windows.Media.Imaging.BitmapImage();
-                (q).BeginInit();
-                (q).StreamSource = p;
-                (q).EndInit();
-                m = q;
+                using (FileStream n = new System.IO.FileStream(l, FileMode.Open, FileAccess.Read))
+                {
+                    byte[] o = new byte[n.Length];
+                    int u = n.Read(o, 0, o.Length);
+                    (n).Close();
+                    System.IO.MemoryStream p = new System.IO.MemoryStream(o);
+                    BitmapImage q = new System.Windows.Media.Imaging.BitmapImage();
+                    (q).BeginInit();
+                    (q).StreamSource = p;
+                    (q).EndInit();
+                    m = q;
+                }
             }
             catch
             {
