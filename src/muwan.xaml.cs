@@ -265,10 +265,12 @@ namespace App
             string wins = EmbeddedStrings.ReadEmbeddedString(19982);
             if (AppSettings.UseDefaultEncoding == true)
             { wins = EmbeddedStrings.ReadEmbeddedString(20051); }
-            Process osoft = new System.Diagnostics.Process();
-            osoft.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
-            osoft.StartInfo.Arguments = wins + files;
-            osoft.Start();
+            using (Process osoft = new System.Diagnostics.Process())
+            {
+                osoft.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
+                osoft.StartInfo.Arguments = wins + files;
+                osoft.Start();
+            }
         }
     }
 }
