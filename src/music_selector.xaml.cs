@@ -18,7 +18,7 @@ namespace App {
         public static extern int GetDriveTypeA(string lpRootPathName);
 
         [System.Runtime.InteropServices.DllImportAttribute("kernel32.dll")]
-        public static extern int GetVolumeInformationA(string lpRootPathName, System.Text.StringBuilder lpVolumeNameBuffer, int nVolumeNameSize, int lpVolumeSerialNumber, int lpMaximumComponentLength, int lpFileSystemFlags, string lpFileSystemNameBuffer, int nFileSystemNameSize);
+        public static extern int GetVolumeInformationA(string lpRootPathName, System.Text.StringBuilder lpVolumeNameBuffer, int nVolumeNameSize, int lpVolumeSerialNumber, int lpMaximumComponentLength, int lpFileSystemFlags, System.Text.StringBuilder lpFileSystemNameBuffer, int nFileSystemNameSize);
         
         ActivationChecker utils = new ActivationChecker();
         
@@ -41,13 +41,14 @@ namespace App {
             System.Text.StringBuilder lpVolumeNameBuffer = Holder0982.InvokeStatic(256);
             int lpVolumeSerialNumber = 0;
             int lpMaximumComponentLength = 0;
-            string lpFileSystemNameBuffer = "";
+            System.Text.StringBuilder lpFileSystemNameBuffer = Holder0982.InvokeStatic(256);
             int nFileSystemNameSize = 0;
             int nBufferLength;
             string[] drives = Holder0852.InvokeStatic();
             ServiceHolder083.InvokeInstance(DriveList.Items);
             for (int i = 0; (i < drives.Length); i++) {
                 if ((GetDriveTypeA(drives[i]) == 5)) {
+                    lpVolumeNameBuffer.Length = 0;
                     nBufferLength = GetVolumeInformationA(drives[i].ToString(), lpVolumeNameBuffer, 256, lpVolumeSerialNumber, lpMaximumComponentLength, nFileSystemNameSize, lpFileSystemNameBuffer, 256);
                     string free = "";
                     if ((nBufferLength == 0)) {
@@ -62,6 +63,9 @@ namespace App {
         }
         private void listBox1_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             System.Windows.Controls.ListBoxItem l = (Holder111.InvokeInstance(DriveList) as System.Windows.Controls.ListBoxItem);
+            if ((l == null)) {
+                return;
+            }
             if ((InstanceHolder068.InvokeStatic(Holder0622.InvokeInstance(ServiceHolder015.InvokeInstance(l)), EmbeddedStrings.ReadEmbeddedString(1276)))) {
                 Holder033.InvokeInstance(ConfirmButton, System.Windows.Visibility.Visible);
             }
