@@ -105,10 +105,10 @@ namespace App
 			}
 
 
-			// A sequence left unfinished at the end throws instead of returning false.
+			// A sequence left unfinished at the end is not UTF-8.
 			if (followingCount > 1)
 			{
-				throw new Exception("One or more of the UTF-8 characters is cut off at the end of the stream.");
+				return false;
 			}
 
 			// Everything accounted for, it's very likely that this stream is UTF-8 plain text

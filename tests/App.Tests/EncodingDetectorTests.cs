@@ -38,5 +38,12 @@ namespace App.Tests
             // "café!" in Latin-1: 0xE9 starts a UTF-8 sequence that '!' does not continue.
             Assert.Equal(Encoding.Default, EncodingDetector.DetectBytesEncoding(new byte[] { 0x63, 0x61, 0x66, 0xE9, 0x21 }));
         }
+
+        [Fact]
+        public void DetectBytesEncoding_FallsBackToDefaultForTextEndingInAHighByte()
+        {
+            // "café" in Latin-1: the final 0xE9 starts a UTF-8 sequence that the input cuts off.
+            Assert.Equal(Encoding.Default, EncodingDetector.DetectBytesEncoding(new byte[] { 0x63, 0x61, 0x66, 0xE9 }));
+        }
     }
 }
