@@ -29,6 +29,11 @@ namespace App
 			long length = file.Length;
 			bool lengthParsed = int.TryParse(length.ToString(), out readchars);
 			bom4 = bom.ReadBytes(readchars);
+			// Shorter input is padded with zeros, so the byte-order-mark tests below stay in range.
+			if (bom4.Length < 4)
+			{
+				Array.Resize(ref bom4, 4);
+			}
 			
 			// Plain ASCII also passes the UTF-8 test, so it is reported as UTF8.
 			if(IsUTF8NoBOM(bom4) || ( bom4[0] == 0xEF && bom4[1] == 0xBB && bom4[2] == 0xBF ))
@@ -52,8 +57,11 @@ namespace App
 		public static Encoding DetectBytesEncoding(Byte[] bom)
 		{
 			Encoding encoding = Encoding.Default;
-			// Empty input passes the UTF-8 test, but other non-UTF-8 input needs at least three
-			// bytes, and four when it starts with FF FE.
+			// Shorter input is padded with zeros, so the byte-order-mark tests below stay in range.
+			if (bom.Length < 4)
+			{
+				Array.Resize(ref bom, 4);
+			}
 			if (IsUTF8NoBOM(bom) || (bom[0] == 0xEF && bom[1] == 0xBB && bom[2] == 0xBF))
 			{
 				encoding = Encoding.UTF8;
