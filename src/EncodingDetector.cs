@@ -12,9 +12,15 @@ namespace App
 		public static Encoding DetectFileEncoding(string filename)
 		{
 			FileStream file = File.Open(filename, FileMode.Open, FileAccess.Read);
-			var encoding = DetectStreamEncoding(file);
-			file.Close();
-			return encoding;
+			try
+			{
+				var encoding = DetectStreamEncoding(file);
+				return encoding;
+			}
+			finally
+			{
+				file.Close();
+			}
 			
 		}
 
