@@ -99,7 +99,7 @@ namespace App
                 }
                 string html = AppSettings.ServiceUrl;
                 string query = EmbeddedStrings.ReadEmbeddedString(13886) + AppSettings.ApiKey + EmbeddedStrings.ReadEmbeddedString(3290) + AppSettings.AccountName + EmbeddedStrings.ReadEmbeddedString(13891) + HttpUtility.UrlEncode(cbvalue, encoding) + EmbeddedStrings.ReadEmbeddedString(13898) + AppSettings.SessionKey + EmbeddedStrings.ReadEmbeddedString(13909) + HttpUtility.UrlEncode(artist, encoding);
-                html = html + EmbeddedStrings.ReadEmbeddedString(3362) + query + EmbeddedStrings.ReadEmbeddedString(13960) + title;
+                html = html + EmbeddedStrings.ReadEmbeddedString(3362) + query + EmbeddedStrings.ReadEmbeddedString(13960) + HttpUtility.UrlEncode(title, encoding);
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(html);
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 Stream responseStream = httpWebResponse.GetResponseStream();
