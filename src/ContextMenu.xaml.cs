@@ -27,7 +27,7 @@ namespace App
                     string valuename = b.Tag.ToString();
                     RegistryKey hkml = Registry.ClassesRoot;
 
-                    RegistryKey ckeyValueName = hkml.OpenSubKey(valuename, true);
+                    RegistryKey ckeyValueName = hkml.OpenSubKey(valuename);
                     if (ckeyValueName != null)
                     {
                         // This reads the key's default value. The text must match the description
