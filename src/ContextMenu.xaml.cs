@@ -32,7 +32,7 @@ namespace App
                     {
                         // This reads the key's default value. The text must match the description
                         // passed to Register in button3_Click, or registered types show unticked.
-                        string menutext = ckeyValueName.GetValue("").ToString();
+                        string menutext = Convert.ToString(ckeyValueName.GetValue(""));
                         if (menutext.Equals(EmbeddedStrings.ReadEmbeddedString(1090) + b.Tag.ToString()))
                         {
                             b.IsChecked = true;
