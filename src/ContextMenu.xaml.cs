@@ -30,18 +30,24 @@ namespace App
                     RegistryKey ckeyValueName = hkml.OpenSubKey(valuename);
                     if (ckeyValueName != null)
                     {
-                        // This reads the key's default value. The text must match the description
-                        // passed to Register in button3_Click, or registered types show unticked.
-                        string menutext = Convert.ToString(ckeyValueName.GetValue(""));
-                        if (menutext.Equals(EmbeddedStrings.ReadEmbeddedString(1090) + b.Tag.ToString()))
+                        try
                         {
-                            b.IsChecked = true;
+                            // This reads the key's default value. The text must match the description
+                            // passed to Register in button3_Click, or registered types show unticked.
+                            string menutext = Convert.ToString(ckeyValueName.GetValue(""));
+                            if (menutext.Equals(EmbeddedStrings.ReadEmbeddedString(1090) + b.Tag.ToString()))
+                            {
+                                b.IsChecked = true;
+                            }
+                            else
+                            {
+                                b.IsChecked = false;
+                            }
                         }
-                        else
+                        finally
                         {
-                            b.IsChecked = false;
+                            ckeyValueName.Close();
                         }
-                        ckeyValueName.Close();
                     }
                     hkml.Close();
                 }
