@@ -66,6 +66,7 @@ namespace App
                 {
                     extKey.SetValue(EmbeddedStrings.ReadEmbeddedString(12812), oldType);
                 }
+                extKey.Close();
             }
             #endregion
 
@@ -85,6 +86,7 @@ namespace App
             }
             RegistryKey iconKey = typeKey.OpenSubKey(EmbeddedStrings.ReadEmbeddedString(7300), true);
             iconKey.SetValue("", iconPath + EmbeddedStrings.ReadEmbeddedString(12833), RegistryValueKind.String);
+            iconKey.Close();
             #endregion
 
             #region 设置文件类型下的操作
@@ -121,7 +123,8 @@ namespace App
             commandKey = playKey.OpenSubKey(EmbeddedStrings.ReadEmbeddedString(12858), true);
             commandKey.SetValue("", string.Format(EmbeddedStrings.ReadEmbeddedString(3315), exePath, EmbeddedStrings.ReadEmbeddedString(7280)), RegistryValueKind.String);
             commandKey.Close();
-            verbKey.Close();
+            playKey.Close();
+            shellKey.Close();
             typeKey.Close();
             #endregion
 
@@ -135,6 +138,7 @@ namespace App
                 // not add a second entry for progId.
                 RegistryKey progIdsKey = targetKey.CreateSubKey(EmbeddedStrings.ReadEmbeddedString(12892));
                 progIdsKey.CreateSubKey(progId);
+                progIdsKey.Close();
                 targetKey.Close();
             }
             #endregion
