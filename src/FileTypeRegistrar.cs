@@ -182,8 +182,8 @@ namespace App
 
                         //清空备份
                         extKey.SetValue(EmbeddedStrings.ReadEmbeddedString(12812), "");
-                        extKey.Close();
                     }
+                    extKey.Close();
                 }
             }
             finally
