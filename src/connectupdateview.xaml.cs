@@ -54,12 +54,20 @@ namespace App
                 url = url + ("?key=check_updates&param=" + str);
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 HttpWebResponse httpWebResponse = (HttpWebResponse)request.GetResponse();
-                Stream stream = httpWebResponse.GetResponseStream();
-                Encoding encode = System.Text.Encoding.GetEncoding("utf-8");
-                StreamReader sr = new StreamReader(stream, encode);
-                string s2 = sr.ReadToEnd();
-                httpWebResponse.Close();
-                sr.Close();
+                string s2;
+                try
+                {
+                    Stream stream = httpWebResponse.GetResponseStream();
+                    Encoding encode = System.Text.Encoding.GetEncoding("utf-8");
+                    StreamReader sr = new StreamReader(stream, encode);
+                    s2 = sr.ReadToEnd();
+                    sr.Close();
+                }
+                finally
+                {
+                    // Closing the response also closes the stream the reader reads from.
+                    httpWebResponse.Close();
+                }
                 // The trimmed, lower-cased text is used only for this test. The split below works
                 // on the raw response.
                 if (s2.Trim().ToLower().Contains(EmbeddedStrings.ReadEmbeddedString(5151)))
