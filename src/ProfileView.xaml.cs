@@ -102,11 +102,18 @@ namespace App
                 html = html + EmbeddedStrings.ReadEmbeddedString(3362) + query + EmbeddedStrings.ReadEmbeddedString(13960) + HttpUtility.UrlEncode(title, encoding);
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(html);
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                Stream responseStream = httpWebResponse.GetResponseStream();
-                StreamReader streamReader = new StreamReader(responseStream, encoding);
-                string text = streamReader.ReadToEnd();
-                httpWebResponse.Close();
-                streamReader.Close();
+                try
+                {
+                    Stream responseStream = httpWebResponse.GetResponseStream();
+                    StreamReader streamReader = new StreamReader(responseStream, encoding);
+                    string text = streamReader.ReadToEnd();
+                    streamReader.Close();
+                }
+                finally
+                {
+                    // Closing the response also closes the stream the reader reads from.
+                    httpWebResponse.Close();
+                }
             }
             catch (Exception ex)
             {
