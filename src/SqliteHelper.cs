@@ -296,19 +296,25 @@ namespace App
             {
                 ComboBox cb = (ComboBox)targetControl;
                 SQLiteDataReader res = ExecuteReader(statement);
-                cb.Items.Clear();
-                if ((all)!="")
+                try
                 {
-                    int i=cb.Items.Add(all);
-                    cb.SelectedIndex = 0;
-                }
+                    cb.Items.Clear();
+                    if ((all)!="")
+                    {
+                        int i=cb.Items.Add(all);
+                        cb.SelectedIndex = 0;
+                    }
 
-                while (res.Read())
+                    while (res.Read())
+                    {
+                        cb.Items.Add((res[colID]) + "");
+                    } 
+                }
+                finally
                 {
-                    cb.Items.Add((res[colID]) + "");
-                } 
-                res.Close();
-                res.Dispose();
+                    res.Close();
+                    res.Dispose();
+                }
             }
             catch (Exception e)
             {
@@ -323,19 +329,25 @@ namespace App
             {
                 System.Windows.Controls.Primitives.Selector cb = (System.Windows.Controls.Primitives.Selector)targetControl;
                 SQLiteDataReader res = ExecuteReader(statement);
-                cb.Items.Clear();
-                if ((all) != "")
+                try
                 {
-                    int i = cb.Items.Add(all);
-                    cb.SelectedIndex = 0;
-                }
+                    cb.Items.Clear();
+                    if ((all) != "")
+                    {
+                        int i = cb.Items.Add(all);
+                        cb.SelectedIndex = 0;
+                    }
 
-                while (res.Read())
-                {
-                    cb.Items.Add((res[colID]) + "");
+                    while (res.Read())
+                    {
+                        cb.Items.Add((res[colID]) + "");
+                    }
                 }
-                res.Close();
-                res.Dispose();
+                finally
+                {
+                    res.Close();
+                    res.Dispose();
+                }
             }
             catch (Exception e)
             {
