@@ -137,7 +137,7 @@ namespace App
         public static void ParseKeyValue(ref string clause, ref string key, ref string setClause)
         {
             clause = clause.Trim(' ');
-            if (clause.ToLower().Substring(0, 5) == EmbeddedStrings.ReadEmbeddedString(16086))
+            if (clause.ToLower().StartsWith(EmbeddedStrings.ReadEmbeddedString(16086), StringComparison.Ordinal))
                 clause = clause.Substring(5, clause.Length - 5);
             int pos = clause.IndexOf('=');
             key = clause.Substring(0, pos).Trim();
