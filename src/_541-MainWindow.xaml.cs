@@ -81,6 +81,7 @@ namespace App
                         errorLog.EncodeValue(message)
                     });
                     shareProcess.Start();
+                    shareProcess.Dispose();
                 }
                 else if (command == EmbeddedStrings.ReadEmbeddedString(3220))
                 {
@@ -115,6 +116,7 @@ namespace App
                         errorLog.ComputeSignature(string.Concat(element.BodyText.Text, element.DetailText.Text, AppSettings.SignKey))
                     });
                     commentProcess.Start();
+                    commentProcess.Dispose();
                 }
                 else if (command == EmbeddedStrings.ReadEmbeddedString(3233))
                 {

@@ -87,6 +87,7 @@ namespace App
                         p.StartInfo.FileName = EmbeddedStrings.ReadEmbeddedString(3337);
                         p.StartInfo.Arguments = AppSettings.UpdateUrl;
                         p.Start();
+                        p.Dispose();
                     }
                 }
                 else
